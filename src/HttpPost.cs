@@ -20,7 +20,7 @@ public class HttpPost : MonoBehaviour {
 		public User  user= null;
 	}
 
-	string url = "https://leaderboard.example/sniper_shot_api/leaderboard";
+	public string url = "https://leaderboard.example/sniper_shot_api/leaderboard";
 	
 	string json = "{\"action\": \"set_user_rank\", \"user\": {\"user_id\": \"123456\", \"user_score\": 100}}";
 	

@@ -92,9 +92,7 @@ public class LoseState : AbsSniperPanelState {
 			Legion.DoodleLegion.Instance.SceneLoadAsync (Global.Main, Global.Loading, param);
 			NGUIManager.Instance.IsLocked = true;
 
-            // For event missions param.missionInfo is never set, so this read depends on
-            // MainSceneParam's default.
-            FlurryLogger.Instance.Mission_Retry_Start(param.missionInfo.ID);
+            FlurryLogger.Instance.Mission_Retry_Start(playingSceneParam.missionInfo.ID);
 			break;
 		case "lose_01_goldbtn01":
 			Time.timeScale = 1;

@@ -183,7 +183,13 @@ public class MainState : AbsSniperPanelState
         weaponTimeGo = GetCompHolder("mainpanel").GetChild("main_recommend");
 
         // weapon
-        ((WeaponDetailHolder)GetCompHolder("main_weapon_detail")).Reset(GameData.Instance.GetEquipedWeaponInfo(Random.Range(1, 4)));
+        WeaponInfo weaponInfo = GameData.Instance.GetEquipedWeaponInfo(Random.Range(1, 4));
+        ((WeaponDetailHolder)GetCompHolder("main_weapon_detail")).Reset(weaponInfo);
+        // A shown weapon whose paint has run out offers to recharge it.
+        if (weaponInfo.paintInfo != null && weaponInfo.paintInfo.recharge && !weaponInfo.paintInfo.IsAavailable())
+        {
+            Singleton<DoodleLegion>.Instance.UINext<RechargeState>(weaponInfo);
+        }
 
         // After the main tutorial is done the first ad waits 1.5 s and the daily reward may pop
         // up; before that the ad shows after only 0.1 s.

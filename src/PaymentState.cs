@@ -46,6 +46,28 @@ public class PaymentState : AbsSniperPanelState
 		Reset ();
 	}
 	
+	public override void Reset (params object[] messages)
+	{
+		// The tab asked for (item01, item02 or TYPE_PACKAGE) stays until another is asked.
+		if(messages.Length > 0)
+			type = (string)messages[0];
+		bucks = GameData.Instance.SelectAll<Bucks>();
+		golds = GameData.Instance.SelectAll<Golds>();
+		GetCompHolder ("buckgoldshoppanel").GetChild ("buckgoldshop_panel01").SetActive (type != TYPE_PACKAGE);
+		GetCompHolder ("sale_01panel").GetChild ("sale_01_panel01").SetActive (type == TYPE_PACKAGE);
+		for(int i = 0; i < 6; i++)
+		{
+			GameObject item = GetCompHolder ("buckgoldshoppanel").GetChild ("buckgoldshop_panel01/buckgoldshop_itempanel0" + (i + 1));
+			if(type == "item01")
+				ResetViewItem (bucks[i], item);
+			else
+				ResetViewItem (golds[i], item);
+		}
+		SaleAdapter adapter = GetCompHolder ("sale_01panel").go.GetComponent<SaleAdapter>();
+		adapter.Items = GameData.Instance.GetOfferingLtoInfos();
+		adapter.Reset();
+	}
+	
 	public override void OnClick (GameObject go)
 	{
 		base.OnClick (go);

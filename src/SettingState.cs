@@ -125,6 +125,7 @@ public class SettingState : AbsSniperDialogState
                 Singleton<DoodleLegion>.Instance.UILast();
                 break;
             case "setting_01_btncredits":
+				Singleton<DoodleLegion>.Instance.UINext<CreditsState>();
 				break;
         }
     }

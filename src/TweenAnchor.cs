@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Tweens UIAnchor.relativeOffset from from to to. It waits, off, until it is played.
+/// </summary>
+public class TweenAnchor : UITweener
+{
+	public Vector2 from;
+	public Vector2 to;
+
+	void Awake()
+	{
+		enabled = false;
+	}
+
+	protected override void OnUpdate(float factor)
+	{
+		GetComponent<UIAnchor>().relativeOffset = new Vector2(from.x + (to.x - from.x) * factor, from.y + (to.y - from.y) * factor);
+	}
+}

@@ -1,0 +1,7 @@
+namespace jalriNor.Sniper.Messages
+{
+	/// <summary>Posted when a shot hits a head.</summary>
+	public class HeadShotEvent
+	{
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace jalriNor.Unity
+{
+	public static class UnityHelper
+	{
+		/// <summary>
+		/// Puts the object and all its children on the named layer.
+		/// </summary>
+		public static void SetLayer(Transform t, string layerName)
+		{
+			int layer = LayerMask.NameToLayer(layerName);
+			t.gameObject.layer = layer;
+			for (int i = 0; i < t.childCount; i++)
+			{
+				SetLayer(t.GetChild(i), layerName);
+			}
+		}
+	}
+}

@@ -1,0 +1,13 @@
+// Stands in for the NGUI library's UIButton: clicks reach the object as messages, this keeps only isEnabled.
+using UnityEngine;
+
+public class UIButton : MonoBehaviour
+{
+	bool mIsEnabled = true;
+
+	public bool isEnabled
+	{
+		get { return mIsEnabled; }
+		set { mIsEnabled = value; }
+	}
+}

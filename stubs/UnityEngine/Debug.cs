@@ -1,0 +1,64 @@
+// Stands in for the Unity engine: Debug, one line to standard output per call.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		static readonly object gate = new object();
+
+		static void Write(string text)
+		{
+			lock (gate)
+				Console.Out.WriteLine(text);
+		}
+
+		public static void Log(object message)
+		{
+			Write(message == null ? "Null" : message.ToString());
+		}
+
+		public static void Log(object message, Object context)
+		{
+			Log(message);
+		}
+
+		public static void LogFormat(string format, params object[] args)
+		{
+			Write(string.Format(format, args));
+		}
+
+		public static void LogWarning(object message)
+		{
+			Write("Warning: " + message);
+		}
+
+		public static void LogWarning(object message, Object context)
+		{
+			LogWarning(message);
+		}
+
+		public static void LogError(object message)
+		{
+			Write("Error: " + message);
+		}
+
+		public static void LogError(object message, Object context)
+		{
+			LogError(message);
+		}
+
+		// One line on standard output; the stack trace goes to standard error.
+		public static void LogException(Exception exception)
+		{
+			Write("Exception: " + exception.GetType().Name + ": " + exception.Message);
+			lock (gate)
+				Console.Error.WriteLine(exception);
+		}
+
+		public static void LogException(Exception exception, Object context)
+		{
+			LogException(exception);
+		}
+	}
+}

@@ -1,0 +1,141 @@
+// Stands in for the Unity engine: Resources, reading prefab files from <app folder>/Resources/<path>.txt.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		static readonly Dictionary<string, GameObject> cache = new Dictionary<string, GameObject>();
+
+		public static Object Load(string path)
+		{
+			GameObject prefab;
+			lock (cache)
+			{
+				if (cache.TryGetValue(path, out prefab) && !Object.IsNull(prefab))
+					return prefab;
+			}
+			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+			if (!File.Exists(file))
+				return null;
+			int slash = path.LastIndexOf('/');
+			prefab = PrefabFile.Build(path.Substring(slash + 1), File.ReadAllLines(file), 0, file);
+			lock (cache)
+				cache[path] = prefab;
+			return prefab;
+		}
+
+		public static T Load<T>(string path) where T : Object
+		{
+			return (T)PrefabFile.As(Load(path), typeof(T));
+		}
+
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			return PrefabFile.As(Load(path), systemTypeInstance);
+		}
+
+		public static AsyncOperation UnloadUnusedAssets()
+		{
+			AsyncOperation op = new AsyncOperation();
+			op.progress = 1f;
+			op.isDone = true;
+			return op;
+		}
+	}
+
+	// The prefab file format: one object a line, "child/path Component Component...", the root written ".".
+	static class PrefabFile
+	{
+		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
+		internal static Object As(Object asset, Type type)
+		{
+			if (asset == null || type.IsInstanceOfType(asset))
+				return asset;
+			if (typeof(Component).IsAssignableFrom(type) && asset is GameObject)
+				return ((GameObject)asset).GetComponent(type);
+			return null;
+		}
+
+		// Builds a prefab asset (not live) from lines[start..] up to the next "@" line.
+		internal static GameObject Build(string name, string[] lines, int start, string source)
+		{
+			GameObject root = new GameObject(name, false);
+			for (int i = start; i < lines.Length; i++)
+			{
+				string line = lines[i].Trim();
+				if (line.StartsWith("@"))
+					break;
+				if (line.Length == 0 || line.StartsWith("#"))
+					continue;
+				string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+				GameObject go = root;
+				string path = parts[0] == "." ? "" : parts[0].StartsWith("./") ? parts[0].Substring(2) : parts[0];
+				foreach (string segment in path.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					Transform child = go.transform.Find(segment);
+					if (child == null)
+					{
+						GameObject created = new GameObject(segment, false);
+						created.transform.SetParent(go.transform, false);
+						child = created.transform;
+					}
+					go = child.gameObject;
+				}
+				for (int k = 1; k < parts.Length; k++)
+				{
+					Type t = FindType(parts[k]);
+					if (t == null)
+						throw new InvalidDataException(source + ":" + (i + 1) + ": unknown component '" + parts[k] + "'");
+					if (t != typeof(Transform))
+						go.AddComponent(t);
+				}
+			}
+			return root;
+		}
+
+		static Type FindType(string name)
+		{
+			Type found;
+			lock (types)
+			{
+				if (types.TryGetValue(name, out found))
+					return found;
+			}
+			Type bySimpleName = null;
+			foreach (System.Reflection.Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type[] all;
+				try
+				{
+					all = asm.GetTypes();
+				}
+				catch (System.Reflection.ReflectionTypeLoadException e)
+				{
+					all = e.Types;
+				}
+				foreach (Type t in all)
+				{
+					if (t == null || t.IsAbstract || !typeof(Component).IsAssignableFrom(t))
+						continue;
+					if (t.FullName == name)
+						found = t;
+					else if (t.Name == name && bySimpleName == null)
+						bySimpleName = t;
+				}
+				if (found != null)
+					break;
+			}
+			found = found ?? bySimpleName;
+			if (found != null)
+			{
+				lock (types)
+					types[name] = found;
+			}
+			return found;
+		}
+	}
+}
