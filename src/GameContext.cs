@@ -96,7 +96,11 @@ public class GameContext : Singleton<GameContext>
 
 	public void SetKvPref<T>(string key, T value)
 	{
-		T oldValue = GetKvPref<T>(key);
+		SetKvPref(key, value, GetKvPref<T>(key));
+	}
+
+	private void SetKvPref<T>(string key, T value, T oldValue)
+	{
 		if (value is string)
 		{
 			PlayerPrefs.SetString(key, (string)(object)value);
@@ -130,16 +134,17 @@ public class GameContext : Singleton<GameContext>
 		return GetKvPref(key, defaultValue);
 	}
 
-	private void Set<T>(T value, [CallerMemberName] string key = null)
+	// The old value handed to the listeners is the property's own default until the pref is first saved.
+	private void Set<T>(T value, T defaultValue = default(T), [CallerMemberName] string key = null)
 	{
-		SetKvPref(key, value);
+		SetKvPref(key, value, GetKvPref(key, defaultValue));
 	}
 
-	public bool setting_music { get { return Get(true); } set { Set(value); } }
-	public bool setting_sound { get { return Get(true); } set { Set(value); } }
-	public bool setting_blood { get { return Get(true); } set { Set(value); } }
-	public bool setting_notify { get { return Get(true); } set { Set(value); } }
-	public int setting_sensitivity { get { return Get(50); } set { Set(value); } }
+	public bool setting_music { get { return Get(true); } set { Set(value, true); } }
+	public bool setting_sound { get { return Get(true); } set { Set(value, true); } }
+	public bool setting_blood { get { return Get(true); } set { Set(value, true); } }
+	public bool setting_notify { get { return Get(true); } set { Set(value, true); } }
+	public int setting_sensitivity { get { return Get(50); } set { Set(value, 50); } }
 
 	public int og_headshot_count { get { return GetKv<int>("og_headshot_count"); } set { SetKv("og_headshot_count", value); } }
 	public int og_kill_target_count { get { return GetKv<int>("og_kill_target_count"); } set { SetKv("og_kill_target_count", value); } }

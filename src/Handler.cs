@@ -23,22 +23,24 @@ public class Handler : SingletonScript<Handler>
 	}
 
 	/// <summary>
-	/// Calls action after delay seconds of game time (Time.timeScale applies), or of real time when realTime is set.
+	/// Calls action after delay seconds of real time, so that it also comes while time is stopped (LoseState stops
+	/// time half a second before its delayed unlock); with gameTime, after delay seconds of game time, which
+	/// Time.timeScale slows or stops.
 	/// </summary>
-	public void HandleDelay(Action action, float delay, bool realTime = false)
+	public void HandleDelay(Action action, float delay, bool gameTime = false)
 	{
-		StartCoroutine(Delay(action, delay, realTime));
+		StartCoroutine(Delay(action, delay, gameTime));
 	}
 
-	private IEnumerator Delay(Action action, float delay, bool realTime)
+	private IEnumerator Delay(Action action, float delay, bool gameTime)
 	{
-		if (realTime)
+		if (gameTime)
 		{
-			yield return new WaitForRealSeconds(delay);
+			yield return new WaitForSeconds(delay);
 		}
 		else
 		{
-			yield return new WaitForSeconds(delay);
+			yield return new WaitForRealSeconds(delay);
 		}
 		action();
 	}

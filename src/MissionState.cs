@@ -4,7 +4,8 @@ using jalriNor.Legion;
 using jalriNor.Legion.UI;
 
 /// <summary>
-/// The mission screen: the mission it is given, else the next one to play, with its start button.
+/// The mission screen: the mission it is given, else the next one to play, with its start button and
+/// the button that shows the mission's recommendations.
 /// </summary>
 public class MissionState : AbsSniperPanelState
 {
@@ -48,6 +49,9 @@ public class MissionState : AbsSniperPanelState
 			param.missionInfo = missionInfo;
 			DoodleLegion.Instance.SceneLoadAsync(Global.Playing, Global.Loading, param);
 			NGUIManager.Instance.IsLocked = true;
+			break;
+		case "mission_recommendbutton":
+			DoodleLegion.Instance.UINext<RecommendState>(GameData.Instance.GetEquipedWeaponInfo(missionInfo.weapon_type), missionInfo.GetRecommendInfos());
 			break;
 		}
 	}

@@ -22,7 +22,7 @@ public class EconomyTests
 		if (!orm.IsTableExist<jalriNor.Excel.GuideInfo>())
 		{
 			Host.Run("", dir);
-			orm.sqliteHelper.ExecuteNonQuery("UPDATE GuideInfo SET isDone=1");
+			orm.sqliteHelper.ExecuteNonQuery("UPDATE GuideInfo SET isDone=@p0", 1);
 		}
 		orm.sqliteHelper.ExecuteNonQuery(sql, values);
 	}
@@ -79,9 +79,9 @@ public class EconomyTests
 	public void Reward_ShowsFiveOfMore_PaintLeadsToPaint_WeaponToUpgrade()
 	{
 		string dir = Host.NewDataDir();
-		Sql(dir, "UPDATE LtoInfo SET is_offering=1, items=@p0 WHERE ID='LtoInfo_02' OR ID='LtoInfo_03'", "PaintInfo_01:1,item04:1,item05:1,item06:1,item01:7,item02:1");
-		Sql(dir, "UPDATE LtoInfo SET items=@p0 WHERE ID='LtoInfo_03'", "WeaponInfo_03:1");
-		Sql(dir, "UPDATE ItemInfo SET count=@p0 WHERE ID='item02'", 500);
+		Sql(dir, "UPDATE LtoInfo SET is_offering=@p0, items=@p1 WHERE ID=@p2", 1, "PaintInfo_01:1,item04:1,item05:1,item06:1,item01:7,item02:1", "LtoInfo_02");
+		Sql(dir, "UPDATE LtoInfo SET is_offering=@p0, items=@p1 WHERE ID=@p2", 1, "WeaponInfo_03:1", "LtoInfo_03");
+		Sql(dir, "UPDATE ItemInfo SET count=@p0 WHERE ID=@p1", 500, "item02");
 		string[] s = Shows(CloseDaily + "click main_recommendbutton\nwait 1\nclick LtoInfo000/shop_goldbtn03\nwait 1\nshow\nclick reward_01_close\nwait 1\nshow\n"
 			+ "back\nwait 1\nclick LtoInfo000/shop_goldbtn03\nwait 1\nshow\nclick reward_01_okbtn\nwait 1\nshow\n", dir);
 		Assert.StartsWith("RewardState", s[1]);
@@ -148,7 +148,7 @@ public class EconomyTests
 	public void Shop_OfferStartedByDailyIsBoughtWithGold_TooDearOneSwitchesToGoldTab()
 	{
 		string dir = Host.NewDataDir();
-		Sql(dir, "UPDATE LtoInfo SET is_offering=1 WHERE ID='LtoInfo_03'");
+		Sql(dir, "UPDATE LtoInfo SET is_offering=@p0 WHERE ID=@p1", 1, "LtoInfo_03");
 		string[] s = Shows(CloseDaily + "click main_dailybutton\nwait 1\nclick DailyRewardInfo000/dailybonus_01_claimbtn91\nwait 1\nclick reward_01_okbtn\nwait 1\n"
 			+ "click dailybonus_01_close\nwait 1\nclick main_recommendbutton\nwait 1\nshow\nclick LtoInfo000/shop_goldbtn03\nwait 1\nshow\n"
 			+ "click reward_01_okbtn\nwait 1\nclick LtoInfo000/shop_goldbtn03\nwait 1\nshow\n", dir);
@@ -172,7 +172,7 @@ public class EconomyTests
 	public void PowerUps_PackBoughtWithGold_TooDearOneOpensGoldShop()
 	{
 		string dir = Host.NewDataDir();
-		Sql(dir, "UPDATE ItemInfo SET count=@p0 WHERE ID='item05'", 0);
+		Sql(dir, "UPDATE ItemInfo SET count=@p0 WHERE ID=@p1", 0, "item05");
 		string[] s = Shows(CloseDaily + "click main_playbutton\nwait 1\nclick mission_startbutton\nwait 3\nclick play_01_skill01P/play_01_skilbtn01\nwait 1\nshow\n"
 			+ "click buyitem_01_goldbtn02\nwait 1\nshow\nclick buyitem_01_goldbtn03\nwait 1\nshow\n", dir);
 		Assert.StartsWith("PowerUpsBuyState", s[1]);
@@ -188,7 +188,7 @@ public class EconomyTests
 	public void Energy_RefillWithGold_OrGoldShopWhenShort()
 	{
 		string dir = Host.NewDataDir();
-		Sql(dir, "UPDATE ItemInfo SET count=@p0 WHERE ID='item03'", 5);
+		Sql(dir, "UPDATE ItemInfo SET count=@p0 WHERE ID=@p1", 5, "item03");
 		string[] s = Shows(CloseDaily + "click main_energy01\nwait 1\nshow\nclick energy_01_goldbtn02\nwait 1\nshow\n", dir);
 		Assert.StartsWith("EnergyState", s[1]);
 		Assert.Contains("energy_01_itemtxt2 = 5/10", s[1]);
@@ -198,7 +198,7 @@ public class EconomyTests
 		Assert.Contains("main_energy = 10/10", s[2]);
 		Assert.Contains("main_gold_num = 40", s[2]);
 
-		Sql(dir, "UPDATE ItemInfo SET count=@p0 WHERE ID='item03' OR ID='item02'", 5);
+		Sql(dir, "UPDATE ItemInfo SET count=@p0 WHERE ID=@p1 OR ID=@p2", 5, "item03", "item02");
 		s = Shows(CloseDaily + "click main_energy01\nwait 1\nclick energy_01_goldbtn02\nwait 2\nshow\n", dir);
 		Assert.StartsWith("PaymentState", s[1]);
 		Assert.Contains("buckgoldshop_itempanel01/buckgoldshop_packgetitle01 = =50", s[1]);
@@ -209,7 +209,7 @@ public class EconomyTests
 	public void Recharge_OpensForRunOutPaint_RechargeGoesToPaint_LaterTurnsItOff()
 	{
 		string dir = Host.NewDataDir();
-		Sql(dir, "UPDATE PaintInfo SET recharge=1 WHERE ID='PaintInfo_01'");
+		Sql(dir, "UPDATE PaintInfo SET recharge=@p0 WHERE ID=@p1", 1, "PaintInfo_01");
 		File.AppendAllLines(Path.Combine(dir, "PlayerPrefs.txt"), new[] { "s\tPLAYER_EQUIPED_ASSUALT\tWeaponInfo_01", "s\tPLAYER_EQUIPED_PISTOL\tWeaponInfo_01" });
 		string[] s = Shows("wait 1\nshow\nclick recharge_01_rechargebtn\nwait 1\nshow\n", dir);
 		Assert.StartsWith("RechargeState", s[1]);

@@ -85,7 +85,7 @@ public class FrameworkTests
 	}
 
 	[Fact]
-	public void WeaponPreview_TogglesAndTurns_AndLeavesFullScreenWithTheMenu()
+	public void WeaponPreview_ToggleDragAndLeavingTheMenu_RunWithoutFault()
 	{
 		string output = Host.Run("click weapontexture\nwait 0.6\ndrag weapontexture 30 10\nwait 0.3\n"
 			+ "click main_weaponbutton\nwait 0.8\nshow\nback\nwait 0.8\nshow");

@@ -37,16 +37,16 @@ public class GameplayTests
 		Assert.Contains("win_01_panelnub01/win_01_nub201 = 50", s[3]);
 		Assert.Contains("win_01_panelnub03/win_01_nub201 = 20", s[3]);
 		Assert.Contains("win_01_panelnub05/win_01_nub201 = 120", s[3]);
+		Assert.Contains("win_01_panelnub01/progress fill=0.50", s[3]);
 		Assert.StartsWith("MissionState", s[4]);
 		Assert.Contains("mission_name = Mission 2", s[4]);
 		Assert.Contains("main_cash_num = 620", s[5]);
-		Assert.Contains("main_progress fill=0.50", s[5]);
 	}
 
 	[Fact]
 	public void Mission_IsLostWhenItsTimeRunsOut_AndRetryReopensIt()
 	{
-		string[] s = Shows(Start + "wait 119\nshow\nwait 2\nshow\nwait 2\nclick lose_01_restart01\nwait 4\nshow\n");
+		string[] s = Shows(Start + "wait 115\nshow\nwait 4\nshow\nwait 2\nclick lose_01_restart01\nwait 4\nshow\n");
 
 		Assert.StartsWith("PlayingState", s[1]);
 		Assert.StartsWith("LoseState", s[2]);
@@ -114,7 +114,7 @@ public class GameplayTests
 
 		string[] s = Shows("wait 2\nclick dailybonus_01_close\nwait 1\n" + Start + "drag playing_rotateview 480 0\n"
 			+ "press play_01_firebtn01\nwait 1\nrelease play_01_firebtn01\nwait 1\nshow\n"
-			+ "press play_01_firebtn01\nwait 3\nshow\nrelease play_01_firebtn01\nwait 1\nshow\n"
+			+ "press play_01_firebtn01\nwait 3\nshow\nrelease play_01_firebtn01\nwait 2\nshow\n"
 			+ "drag playing_rotateview -480 0\ndrag playing_zoomthumb 0 160\nwait 1\npress play_01_firebtn01\nwait 1\nshow\n", dir);
 
 		Assert.Contains(Cart + "8/12", s[1]);
