@@ -127,8 +127,7 @@ public class GameplayTests
 	[Fact]
 	public void ThirdMissionWon_OpensRateState_WhichGoesBack()
 	{
-		// Mission 2: targets at x = ±5, z = 60 (4.76 degrees). Mission 3: at x = -8, 0, 8, z = 70 (6.52 degrees),
-		// the middle one behind a civilian at z = 40.
+		// Mission 2: targets at x = ±5, z = 60 (4.76 degrees). Mission 3: at x = -8, 0, 8, z = 70 (6.52 degrees).
 		string next = "wait 4\nclick reward_01_close\nclick win_01_next01\nwait 4\nclick mission_startbutton\nwait 4\n";
 		string[] s = Shows(Start + ZoomAndFire + next
 			+ "drag playing_rotateview 76 0\n" + ZoomAndFire + "wait 0.2\nshow\nwait 3\ndrag playing_rotateview -1738 0\n"
