@@ -3,11 +3,4 @@ using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-	bool mIsEnabled = true;
-
-	public bool isEnabled
-	{
-		get { return mIsEnabled; }
-		set { mIsEnabled = value; }
-	}
 }

@@ -1,36 +1,16 @@
-// Stands in for the NGUI library's UIEventListener: turns the OnClick/OnPress/OnDrag/OnHover messages
-// sent to its object into delegate calls.
+// Stands in for the NGUI library's UIEventListener: turns the OnClick message
+// sent to its object into a delegate call.
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
-	public delegate void BoolDelegate(GameObject go, bool state);
-	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
 	public VoidDelegate onClick;
-	public BoolDelegate onPress;
-	public VectorDelegate onDrag;
-	public BoolDelegate onHover;
 
 	void OnClick()
 	{
 		if (onClick != null) onClick(gameObject);
-	}
-
-	void OnPress(bool isPressed)
-	{
-		if (onPress != null) onPress(gameObject, isPressed);
-	}
-
-	void OnDrag(Vector2 delta)
-	{
-		if (onDrag != null) onDrag(gameObject, delta);
-	}
-
-	void OnHover(bool isOver)
-	{
-		if (onHover != null) onHover(gameObject, isOver);
 	}
 
 	public static UIEventListener Get(GameObject go)

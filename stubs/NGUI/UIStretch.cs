@@ -3,6 +3,5 @@ using UnityEngine;
 
 public class UIStretch : MonoBehaviour
 {
-	public GameObject container;
 	public Vector2 relativeSize = Vector2.one;
 }

@@ -6,16 +6,9 @@ public abstract class UITweener : MonoBehaviour
 {
 	public float delay = 0f;
 	public float duration = 1f;
-	public bool ignoreTimeScale = true;
 
 	float mFactor;
 	float mElapsed;
-
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = System.Math.Clamp(value, 0f, 1f); }
-	}
 
 	// Back to the start: the delay runs again and the start value is applied.
 	public void ResetToBeginning()
@@ -27,7 +20,7 @@ public abstract class UITweener : MonoBehaviour
 
 	protected virtual void Update()
 	{
-		mElapsed += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+		mElapsed += Time.unscaledDeltaTime;
 		if (mElapsed < delay)
 		{
 			return;

@@ -59,31 +59,5 @@ namespace UnityEngine
 		{
 			return Find(name);
 		}
-
-		public T LoadAsset<T>(string name) where T : Object
-		{
-			return (T)PrefabFile.As(Find(name), typeof(T));
-		}
-
-		public Object LoadAsset(string name, Type type)
-		{
-			return PrefabFile.As(Find(name), type);
-		}
-
-		public bool Contains(string name)
-		{
-			return Find(name) != null;
-		}
-
-		public string[] GetAllAssetNames()
-		{
-			return new List<string>(assets.Keys).ToArray();
-		}
-
-		public void Unload(bool unloadAllLoadedObjects)
-		{
-			assets.Clear();
-			destroyed = true;
-		}
 	}
 }

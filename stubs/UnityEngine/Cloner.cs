@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	static class Cloner
 	{
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original)
 		{
 			if (Object.IsNull(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -34,8 +34,8 @@ namespace UnityEngine
 				}
 			}
 			root.name = src.name + "(Clone)";
-			root.transform.localPosition = position ?? src.transform.position;
-			root.transform.localRotation = rotation ?? src.transform.rotation;
+			root.transform.localPosition = src.transform.position;
+			root.transform.localRotation = src.transform.rotation;
 			root.transform.localScale = src.transform.localScale;
 
 			List<KeyValuePair<GameObject, bool>> before = new List<KeyValuePair<GameObject, bool>>();

@@ -1,5 +1,4 @@
-// Stands in for the Unity engine: UnityEngine.Component, Behaviour and MonoBehaviour (coroutines, Invoke).
-using System;
+// Stands in for the Unity engine: UnityEngine.Component, Behaviour and MonoBehaviour (coroutines).
 using System.Collections;
 
 namespace UnityEngine
@@ -47,21 +46,6 @@ namespace UnityEngine
 			return go.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return go.GetComponent(type);
-		}
-
-		public Component GetComponent(string type)
-		{
-			return go.GetComponent(type);
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return go.GetComponents<T>();
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			return go.GetComponentInChildren<T>();
@@ -70,31 +54,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>()
 		{
 			return go.GetComponentsInChildren<T>(false);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
-		{
-			return go.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			go.SendMessage(methodName, value, options);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			go.SendMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			go.BroadcastMessage(methodName, value, options);
-		}
-
-		// Per-frame work of the engine's own components (animation time and the like).
-		internal virtual void EngineUpdate()
-		{
 		}
 	}
 
@@ -134,39 +93,9 @@ namespace UnityEngine
 				routine.done = true;
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			Engine.StopCoroutines(this, routine);
-		}
-
 		public void StopAllCoroutines()
 		{
-			Engine.StopCoroutines(this, null);
-		}
-
-		public void Invoke(string methodName, float time)
-		{
-			Engine.AddInvoke(this, methodName, time);
-		}
-
-		public void CancelInvoke()
-		{
-			Engine.CancelInvoke(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			Engine.CancelInvoke(this, methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return Engine.IsInvoking(this, null);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Engine.IsInvoking(this, methodName);
+			Engine.StopCoroutines(this);
 		}
 	}
 }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 
@@ -13,14 +13,6 @@ namespace UnityEngine
 		{
 			this.seconds = seconds;
 		}
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction
-	{
-	}
-
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
 	}
 
 	public abstract class CustomYieldInstruction : IEnumerator
@@ -42,43 +34,34 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal readonly MonoBehaviour owner;
-		internal readonly IEnumerator routine;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		object waitFor;
 		float resumeTime;
 		int yieldFrame;
-		bool yieldedAtEnd;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			this.routine = routine;
 			stack.Push(routine);
 		}
 
-		bool Ready(bool endOfFrame)
+		bool Ready()
 		{
-			if (waitFor is WaitForEndOfFrame)
-				return endOfFrame && (Time.frameCount > yieldFrame || !yieldedAtEnd);
-			if (endOfFrame || Time.frameCount <= yieldFrame)
+			if (Time.frameCount <= yieldFrame)
 				return false;
 			if (waitFor is WaitForSeconds)
 				return Time.time >= resumeTime;
-			if (waitFor is Coroutine)
-				return ((Coroutine)waitFor).done;
-			if (waitFor is AsyncOperation)
-				return ((AsyncOperation)waitFor).isDone;
 			if (waitFor is WWW)
 				return ((WWW)waitFor).isDone;
 			return true;
 		}
 
 		// Runs the routine until its next wait. first: the immediate step of StartCoroutine.
-		internal void Step(bool first, bool endOfFrame)
+		internal void Step(bool first)
 		{
 			if (done)
 				return;
@@ -87,7 +70,7 @@ namespace UnityEngine
 				done = true;
 				return;
 			}
-			if (!first && !Ready(endOfFrame))
+			if (!first && !Ready())
 				return;
 			while (true)
 			{
@@ -126,7 +109,6 @@ namespace UnityEngine
 				}
 				waitFor = y;
 				yieldFrame = Time.frameCount;
-				yieldedAtEnd = endOfFrame;
 				if (y is WaitForSeconds)
 					resumeTime = Time.time + ((WaitForSeconds)y).seconds;
 				return;

@@ -18,34 +18,9 @@ namespace UnityEngine
 			Write(message == null ? "Null" : message.ToString());
 		}
 
-		public static void Log(object message, Object context)
-		{
-			Log(message);
-		}
-
-		public static void LogFormat(string format, params object[] args)
-		{
-			Write(string.Format(format, args));
-		}
-
-		public static void LogWarning(object message)
-		{
-			Write("Warning: " + message);
-		}
-
-		public static void LogWarning(object message, Object context)
-		{
-			LogWarning(message);
-		}
-
 		public static void LogError(object message)
 		{
 			Write("Error: " + message);
-		}
-
-		public static void LogError(object message, Object context)
-		{
-			LogError(message);
 		}
 
 		// One line on standard output; the stack trace goes to standard error.
@@ -54,11 +29,6 @@ namespace UnityEngine
 			Write("Exception: " + exception.GetType().Name + ": " + exception.Message);
 			lock (gate)
 				Console.Error.WriteLine(exception);
-		}
-
-		public static void LogException(Exception exception, Object context)
-		{
-			LogException(exception);
 		}
 	}
 }

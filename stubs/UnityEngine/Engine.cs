@@ -13,23 +13,13 @@ namespace UnityEngine
 
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<InvokeTimer> invokes = new List<InvokeTimer>();
 		static readonly List<Object> pendingDestroy = new List<Object>();
-		static readonly List<KeyValuePair<Object, float>> delayedDestroy = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo[]> methodCache = new Dictionary<KeyValuePair<Type, string>, MethodInfo[]>();
 		static bool inFrame;
 		static bool backPending;
 		internal static bool backThisFrame;
 		internal static string pendingLevel;
-		internal static readonly List<AsyncOperation> pendingLevelOps = new List<AsyncOperation>();
 		internal static int wwwInFlight;
-
-		class InvokeTimer
-		{
-			internal MonoBehaviour owner;
-			internal string method;
-			internal float due;
-		}
 
 		public static bool IsQuit { get; internal set; }
 
@@ -76,7 +66,6 @@ namespace UnityEngine
 				Time.deltaTime = FrameTime * Time.timeScale;
 				Time.time += Time.deltaTime;
 				Time.unscaledDeltaTime = FrameTime;
-				Time.unscaledTime += FrameTime;
 				Time.realtimeSinceStartup += FrameTime;
 				backThisFrame = backPending;
 				backPending = false;
@@ -107,17 +96,8 @@ namespace UnityEngine
 						if (c.started)
 							Call(c, "Update", null, false);
 					}
-					else
-						c.EngineUpdate();
 				}
-				StepCoroutines(false);
-				RunInvokes();
-				foreach (Component c in comps)
-				{
-					if (c is MonoBehaviour && c.started && Runs(c))
-						Call(c, "LateUpdate", null, false);
-				}
-				StepCoroutines(true);
+				StepCoroutines();
 				ProcessDestroys();
 			}
 			finally
@@ -289,7 +269,7 @@ namespace UnityEngine
 			if (mb == null || mb.destroyed)
 				return;
 			SendDisable(mb);
-			StopCoroutines(mb, null);
+			StopCoroutines(mb);
 		}
 
 		internal static void SendEnable(Behaviour b)
@@ -310,7 +290,7 @@ namespace UnityEngine
 			}
 		}
 
-		// ---- coroutines and Invoke ----
+		// ---- coroutines ----
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
@@ -323,62 +303,33 @@ namespace UnityEngine
 			}
 			Coroutine co = new Coroutine(owner, routine);
 			coroutines.Add(co);
-			co.Step(true, false);
+			co.Step(true);
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in coroutines)
 			{
-				if (co.owner == owner && (routine == null || co.routine == routine))
+				if (co.owner == owner)
 					co.done = true;
 			}
 		}
 
-		static void StepCoroutines(bool endOfFrame)
+		static void StepCoroutines()
 		{
 			foreach (Coroutine co in coroutines.ToArray())
-				co.Step(false, endOfFrame);
+				co.Step(false);
 			coroutines.RemoveAll(co => co.done);
-		}
-
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
-		{
-			invokes.Add(new InvokeTimer { owner = owner, method = method, due = Time.time + time });
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			invokes.RemoveAll(t => t.owner == owner && (method == null || t.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Exists(t => t.owner == owner && (method == null || t.method == method));
-		}
-
-		static void RunInvokes()
-		{
-			foreach (InvokeTimer t in invokes.ToArray())
-			{
-				if (Time.time < t.due || !invokes.Contains(t))
-					continue;
-				invokes.Remove(t);
-				if (!Object.IsNull(t.owner))
-					Call(t.owner, t.method, null, false);
-			}
 		}
 
 		// ---- destroy and level loading ----
 
-		internal static void ScheduleDestroy(Object obj, float delay)
+		internal static void ScheduleDestroy(Object obj)
 		{
 			if (Object.IsNull(obj))
 				return;
-			if (delay > 0f)
-				delayedDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
-			else if (inFrame)
+			if (inFrame)
 			{
 				if (!pendingDestroy.Contains(obj))
 					pendingDestroy.Add(obj);
@@ -389,14 +340,6 @@ namespace UnityEngine
 
 		static void ProcessDestroys()
 		{
-			foreach (KeyValuePair<Object, float> d in delayedDestroy.ToArray())
-			{
-				if (Time.time >= d.Value)
-				{
-					delayedDestroy.Remove(d);
-					pendingDestroy.Add(d.Key);
-				}
-			}
 			while (pendingDestroy.Count > 0)
 			{
 				Object[] batch = pendingDestroy.ToArray();
@@ -455,7 +398,6 @@ namespace UnityEngine
 					c.destroyed = true;
 			}
 			objects.RemoveAll(o => o.destroyed);
-			invokes.RemoveAll(t => t.owner.destroyed);
 		}
 
 		static void DestroyComponent(Component c)
@@ -469,7 +411,6 @@ namespace UnityEngine
 			}
 			c.go.components.Remove(c);
 			c.destroyed = true;
-			invokes.RemoveAll(t => t.owner == c);
 		}
 
 		static void LoadPendingLevel()
@@ -492,12 +433,6 @@ namespace UnityEngine
 						Call(c, "OnLevelWasLoaded", index, true);
 				}
 			}
-			foreach (AsyncOperation op in pendingLevelOps)
-			{
-				op.progress = 1f;
-				op.isDone = true;
-			}
-			pendingLevelOps.Clear();
 		}
 	}
 }

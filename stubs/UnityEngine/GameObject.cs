@@ -1,15 +1,9 @@
-// Stands in for the Unity engine: UnityEngine.GameObject (components, activation, messages, Find).
+// Stands in for the Unity engine: UnityEngine.GameObject (components, activation, messages).
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions
-	{
-		RequireReceiver = 0,
-		DontRequireReceiver = 1
-	}
-
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
@@ -21,18 +15,8 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
 
-		public GameObject() : this("New Game Object", true)
-		{
-		}
-
 		public GameObject(string name) : this(name, true)
 		{
-		}
-
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
 		}
 
 		internal GameObject(string name, bool live)
@@ -49,11 +33,6 @@ namespace UnityEngine
 		public Transform transform
 		{
 			get { return trans; }
-		}
-
-		public GameObject gameObject
-		{
-			get { return this; }
 		}
 
 		public bool activeSelf
@@ -75,7 +54,6 @@ namespace UnityEngine
 		public bool active
 		{
 			get { return activeInHierarchy; }
-			set { SetActive(value); }
 		}
 
 		public void SetActive(bool value)
@@ -119,26 +97,6 @@ namespace UnityEngine
 					return (T)(object)c;
 			}
 			return default(T);
-		}
-
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components)
-			{
-				if (type.IsInstanceOfType(c) && !c.destroyed)
-					return c;
-			}
-			return null;
-		}
-
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-			{
-				if (!c.destroyed && (c.GetType().Name == type || c.GetType().FullName == type))
-					return c;
-			}
-			return null;
 		}
 
 		public T[] GetComponents<T>()
@@ -198,15 +156,6 @@ namespace UnityEngine
 		{
 			if (componentType == typeof(Transform))
 				return trans;
-			foreach (object a in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				RequireComponent rc = (RequireComponent)a;
-				foreach (Type req in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-				{
-					if (req != null && GetComponent(req) == null)
-						AddComponent(req);
-				}
-			}
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			c.go = this;
 			components.Add(c);
@@ -215,7 +164,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessage(string methodName, object value = null)
 		{
 			if (!live || !activeInHierarchy)
 				return;
@@ -224,49 +173,6 @@ namespace UnityEngine
 				if (!c.destroyed)
 					Engine.Call(c, methodName, value, true);
 			}
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			if (!live || !activeInHierarchy)
-				return;
-			SendMessage(methodName, value, options);
-			foreach (Transform child in trans.children.ToArray())
-				child.go.BroadcastMessage(methodName, value, options);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
-		}
-
-		public static GameObject Find(string name)
-		{
-			bool fromRoot = name.StartsWith("/");
-			string[] parts = name.Trim('/').Split('/');
-			foreach (GameObject go in Engine.LiveObjects())
-			{
-				if (go.activeInHierarchy && PathMatches(go, parts, fromRoot))
-					return go;
-			}
-			return null;
-		}
-
-		static bool PathMatches(GameObject go, string[] parts, bool fromRoot)
-		{
-			Transform t = go.trans;
-			for (int i = parts.Length - 1; i >= 0; i--)
-			{
-				if (t == null || t.go.name != parts[i])
-					return false;
-				t = t.parentTrans;
-			}
-			return !fromRoot || t == null;
 		}
 	}
 }

@@ -46,11 +46,6 @@ namespace UnityEngine
 		{
 		}
 
-		public int GetInstanceID()
-		{
-			return instanceId;
-		}
-
 		internal static bool IsNull(Object o)
 		{
 			return (object)o == null || o.destroyed;
@@ -67,11 +62,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b)
 		{
 			return !(a == b);
-		}
-
-		public static implicit operator bool(Object o)
-		{
-			return !IsNull(o);
 		}
 
 		public override bool Equals(object other)
@@ -94,32 +84,17 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			return Cloner.Clone(original, null, null);
+			return Cloner.Clone(original);
 		}
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			return (T)Cloner.Clone(original, null, null);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Cloner.Clone(original, position, rotation);
+			return (T)Cloner.Clone(original);
 		}
 
 		public static void Destroy(Object obj)
 		{
-			Engine.ScheduleDestroy(obj, 0f);
-		}
-
-		public static void Destroy(Object obj, float t)
-		{
-			Engine.ScheduleDestroy(obj, t);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			Engine.DestroyNow(obj);
+			Engine.ScheduleDestroy(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)
@@ -129,12 +104,6 @@ namespace UnityEngine
 				go = ((Component)target).gameObject;
 			if (!IsNull(go))
 				go.transform.root.gameObject.keepOnLoad = true;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			T[] all = FindObjectsOfType<T>();
-			return all.Length > 0 ? all[0] : null;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object

@@ -138,24 +138,6 @@ namespace UnityEngine
 				return Values().ContainsKey(key);
 		}
 
-		public static void DeleteKey(string key)
-		{
-			lock (gate)
-			{
-				Values().Remove(key);
-				Write();
-			}
-		}
-
-		public static void DeleteAll()
-		{
-			lock (gate)
-			{
-				Values().Clear();
-				Write();
-			}
-		}
-
 		public static void Save()
 		{
 			lock (gate)

@@ -6,16 +6,6 @@ namespace UnityEngine
 		static int seedValue = System.Environment.TickCount;
 		static System.Random rng = new System.Random(seedValue);
 
-		public static int seed
-		{
-			get { return seedValue; }
-			set
-			{
-				seedValue = value;
-				rng = new System.Random(value);
-			}
-		}
-
 		// max is exclusive.
 		public static int Range(int min, int max)
 		{
@@ -30,19 +20,6 @@ namespace UnityEngine
 		public static float value
 		{
 			get { return (float)rng.NextDouble(); }
-		}
-
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1f)
-						return v;
-				}
-			}
 		}
 	}
 }

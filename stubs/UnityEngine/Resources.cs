@@ -26,39 +26,12 @@ namespace UnityEngine
 				cache[path] = prefab;
 			return prefab;
 		}
-
-		public static T Load<T>(string path) where T : Object
-		{
-			return (T)PrefabFile.As(Load(path), typeof(T));
-		}
-
-		public static Object Load(string path, Type systemTypeInstance)
-		{
-			return PrefabFile.As(Load(path), systemTypeInstance);
-		}
-
-		public static AsyncOperation UnloadUnusedAssets()
-		{
-			AsyncOperation op = new AsyncOperation();
-			op.progress = 1f;
-			op.isDone = true;
-			return op;
-		}
 	}
 
 	// The prefab file format: one object a line, "child/path Component Component...", the root written ".".
 	static class PrefabFile
 	{
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
-
-		internal static Object As(Object asset, Type type)
-		{
-			if (asset == null || type.IsInstanceOfType(asset))
-				return asset;
-			if (typeof(Component).IsAssignableFrom(type) && asset is GameObject)
-				return ((GameObject)asset).GetComponent(type);
-			return null;
-		}
 
 		// Builds a prefab asset (not live) from lines[start..] up to the next "@" line.
 		internal static GameObject Build(string name, string[] lines, int start, string source)

@@ -7,16 +7,9 @@ namespace UnityEngine
 
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static float unscaledTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-
-		public static float smoothDeltaTime
-		{
-			get { return deltaTime; }
-		}
 
 		public static float timeScale
 		{

@@ -1,10 +1,9 @@
 // Stands in for the Unity engine: UnityEngine.Transform (hierarchy and parent-child position/rotation/scale maths).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentTrans;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -21,11 +20,6 @@ namespace UnityEngine
 		{
 			get { return parentTrans; }
 			set { SetParent(value, true); }
-		}
-
-		public void SetParent(Transform newParent)
-		{
-			SetParent(newParent, true);
 		}
 
 		public void SetParent(Transform newParent, bool worldPositionStays)
@@ -79,11 +73,6 @@ namespace UnityEngine
 			return children[index];
 		}
 
-		public IEnumerator GetEnumerator()
-		{
-			return children.ToArray().GetEnumerator();
-		}
-
 		public Transform Find(string name)
 		{
 			Transform t = this;
@@ -103,12 +92,6 @@ namespace UnityEngine
 				t = next;
 			}
 			return t;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in children.ToArray())
-				child.parent = null;
 		}
 
 		public Vector3 position
@@ -145,16 +128,6 @@ namespace UnityEngine
 			get { return rotation * Vector3.forward; }
 		}
 
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
-		}
-
-		public Vector3 up
-		{
-			get { return rotation * Vector3.up; }
-		}
-
 		public Vector3 TransformPoint(Vector3 point)
 		{
 			Vector3 p = localPosition + localRotation * Vector3.Scale(localScale, point);
@@ -166,36 +139,6 @@ namespace UnityEngine
 			Vector3 p = parentTrans == null ? point : parentTrans.InverseTransformPoint(point);
 			p = Quaternion.Inverse(localRotation) * (p - localPosition);
 			return new Vector3(Div(p.x, localScale.x), Div(p.y, localScale.y), Div(p.z, localScale.z));
-		}
-
-		public Vector3 TransformDirection(Vector3 direction)
-		{
-			return rotation * direction;
-		}
-
-		public void Translate(Vector3 translation)
-		{
-			position += TransformDirection(translation);
-		}
-
-		public void Rotate(Vector3 eulerAngles)
-		{
-			localRotation = localRotation * Quaternion.Euler(eulerAngles);
-		}
-
-		public void Rotate(float xAngle, float yAngle, float zAngle)
-		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle));
-		}
-
-		public void Rotate(Vector3 axis, float angle)
-		{
-			localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-		}
-
-		public void LookAt(Transform target)
-		{
-			LookAt(target.position);
 		}
 
 		public void LookAt(Vector3 worldPosition)

@@ -1,39 +1,25 @@
 // Stands in for the Unity engine: WWW, a real HTTP request through one shared HttpClient (the process's http_proxy applies).
 using System;
 using System.Collections.Generic;
-using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient();
 
-		readonly CancellationTokenSource cancel = new CancellationTokenSource();
 		volatile bool done;
 		byte[] body;
 		string errorText;
 		Dictionary<string, string> headers = new Dictionary<string, string>();
 
-		public string url { get; private set; }
-
-		public WWW(string url) : this(url, null, null)
-		{
-		}
-
-		public WWW(string url, byte[] postData) : this(url, postData, null)
-		{
-		}
-
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			this.url = url;
 			HttpRequestMessage request;
 			try
 			{
@@ -71,9 +57,9 @@ namespace UnityEngine
 			Dictionary<string, string> got = new Dictionary<string, string>();
 			try
 			{
-				using (HttpResponseMessage response = await client.SendAsync(request, cancel.Token))
+				using (HttpResponseMessage response = await client.SendAsync(request))
 				{
-					byte[] data = await response.Content.ReadAsByteArrayAsync(cancel.Token);
+					byte[] data = await response.Content.ReadAsByteArrayAsync();
 					got["STATUS"] = "HTTP/" + response.Version.ToString(2) + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
 					foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers)
 						got[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
@@ -106,11 +92,6 @@ namespace UnityEngine
 			get { return done; }
 		}
 
-		public float progress
-		{
-			get { return done ? 1f : 0f; }
-		}
-
 		public string error
 		{
 			get { return done ? errorText : null; }
@@ -134,19 +115,6 @@ namespace UnityEngine
 		public Dictionary<string, string> responseHeaders
 		{
 			get { return done ? headers : new Dictionary<string, string>(); }
-		}
-
-		public void Dispose()
-		{
-			if (!done)
-				cancel.Cancel();
-		}
-
-		// Like Unity: spaces as "+", lower-case hex.
-		public static string EscapeURL(string s)
-		{
-			string encoded = WebUtility.UrlEncode(s);
-			return Regex.Replace(encoded, "%[0-9A-F]{2}", m => m.Value.ToLowerInvariant());
 		}
 	}
 }
