@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using jalriNor.Cs;
 using jalriNor.Excel;
 
@@ -27,8 +26,8 @@ public class FestivalManager : Singleton<FestivalManager>
 				EventInfo eventInfo;
 				if (events.TryGetValue(id, out eventInfo))
 				{
-					DateTime start = DateTime.Parse(eventInfo.time_start, CultureInfo.InvariantCulture);
-					if (now >= start && now < start.AddHours(eventInfo.time))
+					DateTime end = eventInfo.GetEndTime();
+					if (now >= end.AddHours(-eventInfo.time) && now < end)
 					{
 						return festivalInfo;
 					}

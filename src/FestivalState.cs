@@ -1,21 +1,8 @@
-using jalriNor.Excel;
-
 /// <summary>
-/// The festival screen; it keeps the festival it was opened with. Its content is outside this slice.
+/// The festival screen. Its content is outside this slice, so what it is opened with goes unused.
 /// </summary>
 public class FestivalState : AbsSniperPanelState
 {
-	public FestivalInfo festivalInfo;
-
-	public override void Reset(params object[] messages)
-	{
-		base.Reset(messages);
-		if (messages.Length > 0)
-		{
-			festivalInfo = (FestivalInfo)messages[0];
-		}
-	}
-
 	public override void OnShowAds()
 	{
 	}

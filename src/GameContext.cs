@@ -144,10 +144,8 @@ public class GameContext : Singleton<GameContext>
 	public bool setting_sound { get { return Get(true); } set { Set(value, true); } }
 	public bool setting_blood { get { return Get(true); } set { Set(value, true); } }
 	public bool setting_notify { get { return Get(true); } set { Set(value, true); } }
-	public int setting_sensitivity { get { return Get(50); } set { Set(value, 50); } }
 
 	public int og_headshot_count { get { return GetKv<int>("og_headshot_count"); } set { SetKv("og_headshot_count", value); } }
-	public int og_kill_target_count { get { return GetKv<int>("og_kill_target_count"); } set { SetKv("og_kill_target_count", value); } }
 
 	public bool st_first_dailyreward { get { return Get(false); } set { Set(value); } }
 	public bool daily_mission_complete { get { return Get(false); } set { Set(value); } }

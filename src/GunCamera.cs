@@ -2,7 +2,7 @@ using UnityEngine;
 using jalriNor.Unity;
 
 /// <summary>
-/// The camera of the weapon preview: it renders the gun under GunRoot to renderTexture. A drag turns the gun,
+/// The camera of the weapon preview; renderTexture is the preview's texture and the gun sits under GunRoot. A drag turns the gun,
 /// and the turn runs on with velocity, which dies down.
 /// </summary>
 public class GunCamera : SingletonScript<GunCamera>

@@ -185,10 +185,17 @@ public class MainState : AbsSniperPanelState
         // weapon
         WeaponInfo weaponInfo = GameData.Instance.GetEquipedWeaponInfo(Random.Range(1, 4));
         ((WeaponDetailHolder)GetCompHolder("main_weapon_detail")).Reset(weaponInfo);
-        // A shown weapon whose paint has run out offers to recharge it.
+        // A shown weapon whose paint has run out offers to recharge it, once the menu is left to itself
+        // (after the guide and daily popups have had their turn).
         if (weaponInfo.paintInfo != null && weaponInfo.paintInfo.recharge && !weaponInfo.paintInfo.IsAavailable())
         {
-            Singleton<DoodleLegion>.Instance.UINext<RechargeState>(weaponInfo);
+            SingletonScript<Handler>.Instance.HandleDelay(() =>
+            {
+                if (!SingletonScript<NGUIManager>.Instance.IsLocked && Singleton<DoodleLegion>.Instance.UICurrent() == this)
+                {
+                    Singleton<DoodleLegion>.Instance.UINext<RechargeState>(weaponInfo);
+                }
+            }, 1.5f);
         }
 
         // After the main tutorial is done the first ad waits 1.5 s and the daily reward may pop

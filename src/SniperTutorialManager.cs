@@ -9,7 +9,6 @@ using jalriNor.Cs;
 public class SniperTutorialManager : Singleton<SniperTutorialManager>
 {
 	private Dictionary<Type, SniperTutorial> tutorials = new Dictionary<Type, SniperTutorial>();
-	private SniperTutorial current;
 
 	public T GetOrNew<T>() where T : SniperTutorial, new()
 	{
@@ -25,16 +24,12 @@ public class SniperTutorialManager : Singleton<SniperTutorialManager>
 	public void StartTutorial<T>() where T : SniperTutorial, new()
 	{
 		T tutorial = GetOrNew<T>();
-		if (!tutorial.IsDone)
-		{
-			current = tutorial;
-			tutorial.IsDone = true;
-		}
+		tutorial.IsDone = true;
 	}
 
+	// A tutorial has no steps here, so there is nothing to stop.
 	public void StopTutorial()
 	{
-		current = null;
 	}
 }
 

@@ -67,7 +67,11 @@ public class TimeProvider : SingletonScript<TimeProvider>
 
 	public void AddOrUpdateBgTimer(string key, int hours, int minutes, int seconds, string tag)
 	{
-		BgTimer timer = new BgTimer { key = key, tag = tag, end = DateTime.Now + new TimeSpan(hours, minutes, seconds) };
+		// An existing timer is updated in place, so whoever holds it sees the new end.
+		BgTimer timer = GetBgTimer(key) ?? new BgTimer { key = key };
+		timer.tag = tag;
+		timer.end = DateTime.Now + new TimeSpan(hours, minutes, seconds);
+		timer.posted = false;
 		Timers[key] = timer;
 		Save();
 		DoodleLegion.Instance.EventPost(timer);

@@ -22,10 +22,6 @@ public class WeaponDetailHolder : NGUICompHolder
 	public override void Reset(params object[] messages)
 	{
 		base.Reset(messages);
-		if (messages.Length == 0 || !(messages[0] is WeaponInfo))
-		{
-			return;
-		}
 		WeaponInfo weaponInfo = (WeaponInfo)messages[0];
 		sWeaponInfo = weaponInfo;
 

@@ -98,11 +98,12 @@ public class EconomyTests
 	[Fact]
 	public void PlayerInfo_StatsPages_ClaimOnceWithHalfSecondGuard_VipBrowsing()
 	{
-		string dir = Prefs("i\tst_mission_complete\t1", "i\tst_weapon_upgrade\t1", "i\tst_powerup_purchase\t1", "i\tst_vippoint\t50");
+		string dir = Prefs("i\tst_mission_complete\t1", "i\tst_weapon_upgrade\t1", "i\tst_vippoint\t50",
+			"i\tdaily_mission_complete\t1", "s\tDAILY_CHALLENGE_DAY\t" + DateTime.Now.ToString("yyyy-MM-dd"));
 		string[] s = Shows("click main_levelbutton\nwait 1\nshow\nclick playerinfo_panelweapon02/playerinfo_btn10\nwait 1\nshow\nback\nwait 1\nclick playerinfo_btn07\nwait 1\nshow\n"
 			+ "click AchievementInfo000/achieve_goldbtn03\nclick reward_01_okbtn\nclick AchievementInfo002/achieve_goldbtn03\nwait 1\nshow\n"
 			+ "click AchievementInfo002/achieve_goldbtn03\nwait 1\nclick reward_01_okbtn\nwait 1\nclick playerinfo_btn08\nwait 1\n"
-			+ "click DailyChallengeInfo001/achieve_goldbtn03\nwait 1\nshow\nclick reward_01_okbtn\nwait 1\nclick playerinfo_btn09\nwait 1\n"
+			+ "click DailyChallengeInfo000/achieve_goldbtn03\nwait 1\nshow\nclick reward_01_okbtn\nwait 1\nclick playerinfo_btn09\nwait 1\n"
 			+ "click arrow_left\nshow\nclick arrow_right\nclick arrow_right\nclick arrow_right\nshow\nclick arrow_left\nshow\n"
 			+ "click VIP_goldbtn03\nwait 1\nshow\n", dir);
 		Assert.StartsWith("PlayerInfoState", s[1]);
@@ -118,7 +119,7 @@ public class EconomyTests
 		Assert.Contains("AchievementInfo000/achieve_done", s[4]);
 		Assert.Contains("main_cash_num = 600", s[4]);
 		Assert.StartsWith("RewardState", s[5]);
-		Assert.Contains("main_cash_num = 750", s[5]);
+		Assert.Contains("main_gold_num = 55", s[5]);
 		Assert.Contains("VIP_current/VIP_title = VIP0", s[6]);
 		Assert.Contains("VIP_levellabel = 50/100", s[6]);
 		Assert.Contains("VIP_next/VIP_title = Max", s[7]);
@@ -210,7 +211,9 @@ public class EconomyTests
 	{
 		string dir = Host.NewDataDir();
 		Sql(dir, "UPDATE PaintInfo SET recharge=@p0 WHERE ID=@p1", 1, "PaintInfo_01");
-		File.AppendAllLines(Path.Combine(dir, "PlayerPrefs.txt"), new[] { "s\tPLAYER_EQUIPED_ASSUALT\tWeaponInfo_01", "s\tPLAYER_EQUIPED_PISTOL\tWeaponInfo_01" });
+		// Every slot shows the M24, and today's daily reward is taken, so no daily popup comes first.
+		File.AppendAllLines(Path.Combine(dir, "PlayerPrefs.txt"), new[] { "s\tPLAYER_EQUIPED_ASSUALT\tWeaponInfo_01", "s\tPLAYER_EQUIPED_PISTOL\tWeaponInfo_01",
+			"i\tDAILY_LAST\t0", "s\tDAILY_DATE\t" + DateTime.Now.ToString("yyyy-MM-dd") });
 		string[] s = Shows("wait 1\nshow\nclick recharge_01_rechargebtn\nwait 1\nshow\n", dir);
 		Assert.StartsWith("RechargeState", s[1]);
 		Assert.StartsWith("PaintSelectState", s[2]);

@@ -1,19 +1,7 @@
 namespace jalriNor.Excel
 {
-    /// <summary>A daily challenge, claimable once a day when its condition (a GameContextBoolExpression) holds.</summary>
-    public class DailyChallengeInfo
+    /// <summary>A daily challenge, claimable once a day.</summary>
+    public class DailyChallengeInfo : ChallengeInfo
     {
-        public string id;
-        public string name;
-        public string description;
-        public string condition;
-        public string reward_id;
-        public int reward_count;
-        public bool is_rewarded;
-
-        public bool IsAvailable()
-        {
-            return !is_rewarded && GameContextBoolExpression.Get(condition).Evaluate();
-        }
     }
 }

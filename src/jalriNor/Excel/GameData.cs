@@ -72,12 +72,19 @@ namespace jalriNor.Excel
             }
             if (timer.key == "TIMER_ENERGY")
             {
-                TimeProvider.Instance.RemoveBgTimer(timer.key);
                 // One unit, and one more for each whole period since the timer ended, up to the limit.
                 ItemInfo energy = GetItemInfo("item03");
                 int units = 1 + (int)((DateTime.Now - timer.end).TotalSeconds / Math.Max(1, GameContext.Instance.energy_cd));
                 UpdateItemInfo(energy.ID, Math.Max(0, Math.Min(units, energy.count_limit - energy.count)), true);
-                Global.ResetEnergyTimer();
+                // Below the limit the same timer runs again, so the listeners after this one keep a running timer.
+                if (IsEnergyFull())
+                {
+                    TimeProvider.Instance.RemoveBgTimer(timer.key);
+                }
+                else
+                {
+                    TimeProvider.Instance.AddOrUpdateBgTimer(timer.key, 0, 0, GameContext.Instance.energy_cd, timer.tag);
+                }
                 return;
             }
             WeaponUpgrade upgrade = SelectAll<WeaponUpgrade>().Find(u => u.ID == timer.key);

@@ -23,15 +23,5 @@ namespace jalriNor.Unity
 				return instance;
 			}
 		}
-
-		// A component added by hand (not through Instance) becomes the instance and is kept too.
-		protected virtual void Awake()
-		{
-			if (instance == null)
-			{
-				instance = this as T;
-				Object.DontDestroyOnLoad(gameObject);
-			}
-		}
 	}
 }

@@ -65,9 +65,7 @@ namespace jalriNor.Legion.UI
 
 		public virtual IEnumerator PopIn(IUIState state, params object[] messages)
 		{
-			Active(true);
-			Reset(messages);
-			yield break;
+			return PushIn(state, messages);
 		}
 
 		public virtual IEnumerator PopOut(IUIState state, params object[] messages)

@@ -4,7 +4,8 @@ using UnityEngine;
 namespace jalriNor.Legion.UI
 {
 	/// <summary>
-	/// Put on a button: passes its OnClick/OnDrag/OnPress/OnHover messages to the listeners, unless input is locked.
+	/// Put on a button: passes its OnClick/OnDrag/OnPress/OnHover messages to the listeners, unless input is locked
+	/// or the button's state is not the current one (a dialog covers the panel under it).
 	/// </summary>
 	public class NGUIClick : MonoBehaviour
 	{
@@ -14,6 +15,7 @@ namespace jalriNor.Legion.UI
 		public Action<GameObject, Vector2> onDrag;
 		public Action<GameObject, bool> onPress;
 		public Action<GameObject, bool> onHover;
+		internal AbsNGUIState state;
 
 		public void ClearListener()
 		{
@@ -23,9 +25,14 @@ namespace jalriNor.Legion.UI
 			onHover = null;
 		}
 
+		private bool Open()
+		{
+			return !NGUIManager.Instance.IsInputLocked && (state == null || NGUIManager.Instance.CurrentState == state);
+		}
+
 		void OnClick()
 		{
-			if (onOriginClick != null && !NGUIManager.Instance.IsInputLocked)
+			if (onOriginClick != null && Open())
 			{
 				onOriginClick(gameObject);
 			}
@@ -33,7 +40,7 @@ namespace jalriNor.Legion.UI
 
 		void OnDrag(Vector2 delta)
 		{
-			if (onDrag != null && !NGUIManager.Instance.IsInputLocked)
+			if (onDrag != null && Open())
 			{
 				onDrag(gameObject, delta);
 			}
@@ -41,7 +48,7 @@ namespace jalriNor.Legion.UI
 
 		void OnPress(bool pressed)
 		{
-			if (onPress != null && !NGUIManager.Instance.IsInputLocked)
+			if (onPress != null && Open())
 			{
 				onPress(gameObject, pressed);
 			}
@@ -49,7 +56,7 @@ namespace jalriNor.Legion.UI
 
 		void OnHover(bool isOver)
 		{
-			if (onHover != null && !NGUIManager.Instance.IsInputLocked)
+			if (onHover != null && Open())
 			{
 				onHover(gameObject, isOver);
 			}

@@ -58,6 +58,7 @@ namespace jalriNor.Legion.UI
 		{
 			foreach (NGUIClick click in go.GetComponentsInChildren<NGUIClick>(true))
 			{
+				click.state = state;
 				click.onOriginClick += OnClick;
 				click.onDrag += OnDrag;
 				click.onPress += OnPress;
