@@ -93,8 +93,8 @@ public class GameManager : SingletonScript<GameManager>
 		StartCoroutine(ResumeTime());
 	}
 
-	// PlayingState stops time as it leaves; the result panels count their delays in game time and stop it
-	// themselves once shown.
+	// PlayingState stops time as it leaves; the result panels expect it running and stop it themselves once
+	// shown.
 	private IEnumerator ResumeTime()
 	{
 		while (DoodleLegion.Instance.IsBusy)

@@ -44,6 +44,14 @@ public class MissionState : AbsSniperPanelState
 		switch (go.name)
 		{
 		case "mission_startbutton":
+			// A mission costs one energy; without any the energy dialog opens instead.
+			if (GameData.Instance.GetItemInfo("item03").count < 1)
+			{
+				DoodleLegion.Instance.UINext<EnergyState>();
+				break;
+			}
+			GameData.Instance.UpdateItemInfo("item03", -1, true);
+			Global.ResetEnergyTimer();
 			DoodleLegion.Instance.UINext<LoadingState>();
 			PlayingSceneParam param = new PlayingSceneParam();
 			param.missionInfo = missionInfo;

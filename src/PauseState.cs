@@ -82,6 +82,7 @@ public class PauseState : AbsSniperPanelState
 	            }
 				break;
             case "pause_btn03c":
+		        Time.timeScale = 1.0f;
 				//由于是单位变回去，此处的下达是为了可以重置单位计时器，并非真正的开始游戏
 				DoodleLegion.Instance.UINext<LoadingState>();
 				{

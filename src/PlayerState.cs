@@ -7,6 +7,4 @@ public enum PlayerState
 	Aim,
 	Fire,
 	Reload,
-	Walk,
-	WalkDone,
 }

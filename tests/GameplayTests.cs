@@ -16,7 +16,9 @@ public class GameplayTests
 	// What each "show" printed: [1] is the first.
 	static string[] Shows(string script, string dir = null)
 	{
-		return Host.Run(script, dir).Split("state: ");
+		string output = Host.Run(script, dir);
+		Assert.DoesNotContain("Exception", output);
+		return output.Split("state: ");
 	}
 
 	[Fact]
@@ -41,6 +43,7 @@ public class GameplayTests
 		Assert.StartsWith("MissionState", s[4]);
 		Assert.Contains("mission_name = Mission 2", s[4]);
 		Assert.Contains("main_cash_num = 620", s[5]);
+		Assert.Contains("main_energy/main_energy = 9/10", s[5]);
 	}
 
 	[Fact]
@@ -69,7 +72,7 @@ public class GameplayTests
 		Assert.StartsWith("PlayingState", s[2]);
 		Assert.StartsWith("MissionState", s[3]);
 		Assert.Contains("mission_name = Mission 1", s[3]);
-		Assert.StartsWith("MainState", s[4]);
+		Assert.Contains("main_panelgold01/main_gold_num", s[4]);
 	}
 
 	[Fact]
@@ -91,16 +94,22 @@ public class GameplayTests
 	}
 
 	[Fact]
-	public void Skills_EachSpendsOneItem_AndWithNoneLeftOpenThePowerUpShop()
+	public void Skills_EachSpendsOneItem_AndAnExplodingBulletKillCounts()
 	{
+		// Zoomed in with eagle eye (divided by 19.8), a drag of -250 px lowers the aim 0.79 degrees to the body
+		// (0.7 m under the head at 50 m): the shot does 40 of the target's 50, and the explosion kills it. Back on the main menu the first guide pops up;
+		// back closes it before the player info opens.
 		string[] s = Shows(Start + "click play_01_skill01P/play_01_skilbtn01\nclick play_01_skill02P/play_01_skilbtn01\n"
-			+ "click play_01_skill03P/play_01_skilbtn01\nshow\nclick play_01_skill02P/play_01_skilbtn01\nwait 1\nshow\n");
+			+ "click play_01_skill03P/play_01_skilbtn01\nshow\npress play_01_firebtn01\nrelease play_01_firebtn01\nwait 2\n"
+			+ "drag playing_rotateview 0 -250\npress play_01_firebtn01\nwait 4\nclick win_01_quit01\nwait 4\n"
+			+ "back\nwait 1\nclick main_levelbutton\nwait 1\nshow\n");
 
 		Assert.Contains("play_01_skill01P/play_01_nub101 = 0", s[1]);
 		Assert.Contains("play_01_skill02P/play_01_nub101 = 0", s[1]);
 		Assert.Contains("play_01_skill03P/play_01_nub101 = 0", s[1]);
 		Assert.Contains(Cart + "∞", s[1]);
-		Assert.StartsWith("PowerUpsBuyState", s[2]);
+		Assert.StartsWith("PlayerInfoState", s[2]);
+		Assert.Contains("Explode kills: 1", s[2]);
 	}
 
 	[Fact]

@@ -1,4 +1,4 @@
-// Stands in for the NGUI library's UIButton: clicks reach the object as messages, this keeps only isEnabled.
+// Stands in for the NGUI library's UIButton: clicks reach the object as messages.
 using UnityEngine;
 
 public class UIButton : MonoBehaviour

@@ -28,7 +28,8 @@ namespace UnityEngine
 		}
 	}
 
-	// The prefab file format: one object a line, "child/path Component Component...", the root written ".".
+	// The prefab file format: one object a line, "child/path Component Component...", the root written ".". A
+	// component may carry the serialized values of its fields: "TweenAlpha:duration=2:delay=0.5".
 	static class PrefabFile
 	{
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
@@ -60,11 +61,17 @@ namespace UnityEngine
 				}
 				for (int k = 1; k < parts.Length; k++)
 				{
-					Type t = FindType(parts[k]);
+					string[] spec = parts[k].Split(':');
+					Type t = FindType(spec[0]);
 					if (t == null)
-						throw new InvalidDataException(source + ":" + (i + 1) + ": unknown component '" + parts[k] + "'");
-					if (t != typeof(Transform))
-						go.AddComponent(t);
+						throw new InvalidDataException(source + ":" + (i + 1) + ": unknown component '" + spec[0] + "'");
+					Component c = t == typeof(Transform) ? go.transform : go.AddComponent(t);
+					for (int f = 1; f < spec.Length; f++)
+					{
+						string[] pair = spec[f].Split('=');
+						System.Reflection.FieldInfo field = t.GetField(pair[0]);
+						field.SetValue(c, Convert.ChangeType(pair[1], field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+					}
 				}
 			}
 			return root;

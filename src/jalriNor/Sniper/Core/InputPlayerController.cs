@@ -66,11 +66,9 @@ namespace jalriNor.Sniper.Core
 				return gun.UseC(this);
 			case PlayerState.Reload:
 				return gun.ReloadC(this);
-			case PlayerState.Walk:
-				return gun.WalkC(this);
-			case PlayerState.WalkDone:
-				return gun.WalkDoneC(this);
 			default:
+				// A reload cut short (e.g. by a pause) leaves no bar filling.
+				uiZoom.Reload(0);
 				return gun.IdleC(this);
 			}
 		}
