@@ -66,6 +66,12 @@ public class DataTests
 		WeaponInfo weapon = Stored<WeaponInfo>(w => w.ID == "WeaponInfo_01");
 		Assert.Equal(("Sniper Rifle M24", 1), (weapon.name, weapon.partMuzzleLevel));
 		Assert.Equal("2", Stored<DbInfo>(d => true).value);
+
+		// A database without its version is old too.
+		sql.ExecuteNonQuery("DROP TABLE DbInfo");
+		sql.ExecuteNonQuery("DELETE FROM ItemInfo WHERE ID=@p0", "item06");
+		new SniperGenerator().Generate(orm);
+		Assert.Equal("Eagle Eye", Stored<ItemInfo>(i => i.ID == "item06").name);
 	}
 
 	[Fact]
@@ -83,9 +89,12 @@ public class DataTests
 		Assert.True(sniper.IsUpperLimit("muzzle"));
 		Assert.False(sniper.IsPartsMax());
 
-		// Recommendations: damage is met now, zoom 45 is not, and the scope raises it.
+		// Recommendations: with its muzzle the pistol meets damage 30, not cart 14, which the magazine raises.
 		List<MissionInfo.RecommendInfo> recommends = data.SelectAll<MissionInfo>().First(m => m.ID == "MissionInfo_02").GetRecommendInfos();
-		Assert.Equal("scope", sniper.Check(recommends));
+		WeaponInfo pistol = data.GetWeaponInfo("WeaponInfo_04");
+		pistol.partMuzzleLevel = 1;
+		data.WeaponInfoCalc(pistol);
+		Assert.Equal("magazine", pistol.Check(recommends));
 		Assert.Equal("muzzle", sniper.GetNextPart(recommends[0]));
 
 		WeaponInfo svd = data.GetWeaponInfo("WeaponInfo_03");

@@ -7,10 +7,10 @@ public class EconomyTests
 	// Once the main tutorial is done (after the first run) the daily dialog opens by itself: close it.
 	const string CloseDaily = "wait 2\nclick dailybonus_01_close\nwait 1\n";
 
-	// A fresh data folder with these prefs lines ("type\tkey\tvalue").
+	// A fresh data folder (no recharge offer) with these prefs lines ("type\tkey\tvalue").
 	static string Prefs(params string[] lines)
 	{
-		string dir = Host.NewDataDir();
+		string dir = Host.NoRechargeDataDir();
 		File.AppendAllLines(Path.Combine(dir, "PlayerPrefs.txt"), lines);
 		return dir;
 	}
@@ -209,9 +209,9 @@ public class EconomyTests
 	[Fact]
 	public void Recharge_OpensForRunOutPaint_RechargeGoesToPaint_LaterTurnsItOff()
 	{
+		// The shipped paint offers its recharge. Every slot shows the M24, and today's daily reward is taken, so no daily
+		// popup comes first.
 		string dir = Host.NewDataDir();
-		Sql(dir, "UPDATE PaintInfo SET recharge=@p0 WHERE ID=@p1", 1, "PaintInfo_01");
-		// Every slot shows the M24, and today's daily reward is taken, so no daily popup comes first.
 		File.AppendAllLines(Path.Combine(dir, "PlayerPrefs.txt"), new[] { "s\tPLAYER_EQUIPED_ASSUALT\tWeaponInfo_01", "s\tPLAYER_EQUIPED_PISTOL\tWeaponInfo_01",
 			"i\tDAILY_LAST\t0", "s\tDAILY_DATE\t" + DateTime.Now.ToString("yyyy-MM-dd") });
 		string[] s = Shows("wait 1\nshow\nclick recharge_01_rechargebtn\nwait 1\nshow\n", dir);

@@ -16,7 +16,7 @@ public class FrameworkTests
 	// within its first five seconds, before the main menu's guide popups begin.
 	static string[] Visit(params string[] buttons)
 	{
-		return States(Host.Run(string.Concat(buttons.Select(b => "click " + b + "\nwait 0.8\nshow\nback\nwait 0.8\nshow\n"))));
+		return States(Host.Run(string.Concat(buttons.Select(b => "click " + b + "\nwait 0.8\nshow\nback\nwait 0.8\nshow\n")), Host.NoRechargeDataDir()));
 	}
 
 	[Fact]
@@ -41,7 +41,7 @@ public class FrameworkTests
 		string[] states = Visit("main_playbutton", "main_weaponbutton").Concat(Visit("main_shopbutton", "main_framebtn"))
 			.Concat(Visit("main_recommendbutton", "main_dailybutton")).Concat(Visit("main_levelbutton", "main_vip_icon")).ToArray();
 		string output = Host.Run("click main_framegold01\nwait 0.8\nshow\nback\nwait 0.8\nclick main_energy01\nwait 0.5\n"
-			+ "click main_moregamesbutton\nwait 0.5\nshow\nback\nwait 0.5\nshow");
+			+ "click main_moregamesbutton\nwait 0.5\nshow\nback\nwait 0.5\nshow", Host.NoRechargeDataDir());
 
 		Assert.Equal(new[] { "MissionState", "MainState", "WeaponTypeState", "MainState", "WeaponUpgradeState", "MainState",
 			"WeaponSelectState", "MainState", "PaymentState", "MainState", "DailyState", "MainState", "PlayerInfoState", "MainState",
@@ -76,7 +76,7 @@ public class FrameworkTests
 	public void Quit_MoreGamesHiddenWithoutAd_NoAndCloseReturn_YesEnds()
 	{
 		string output = Host.Run("back\nwait 0.5\nshow\nclick quit_moregames01\nclick quit_no01\nwait 0.5\nshow\n"
-			+ "back\nwait 0.5\nclick quit_close\nwait 0.5\nshow\nback\nwait 0.5\nclick quit_yes01\nshow");
+			+ "back\nwait 0.5\nclick quit_close\nwait 0.5\nshow\nback\nwait 0.5\nclick quit_yes01\nshow", Host.NoRechargeDataDir());
 
 		Assert.Equal(new[] { "QuitState", "MainState", "MainState" }, States(output));
 		Assert.Contains("error: no active object quit_moregames01", output);
@@ -88,7 +88,7 @@ public class FrameworkTests
 	public void WeaponPreview_ToggleDragAndLeavingTheMenu_RunWithoutFault()
 	{
 		string output = Host.Run("click weapontexture\nwait 0.6\ndrag weapontexture 30 10\nwait 0.3\n"
-			+ "click main_weaponbutton\nwait 0.8\nshow\nback\nwait 0.8\nshow");
+			+ "click main_weaponbutton\nwait 0.8\nshow\nback\nwait 0.8\nshow", Host.NoRechargeDataDir());
 
 		Assert.Equal(new[] { "WeaponTypeState", "MainState" }, States(output));
 		Assert.DoesNotContain("error:", output);

@@ -1,4 +1,3 @@
-using jalriNor.Datas.Sqlites.YxSqlite;
 using Xunit;
 
 /// <summary>
@@ -12,6 +11,10 @@ public class GameplayTests
 	// The sniper's first press raises the zoom, the next one, once aimed, fires.
 	const string ZoomAndFire = "press play_01_firebtn01\nrelease play_01_firebtn01\nwait 2\npress play_01_firebtn01\n";
 	const string Cart = "play_01panel/play_01_cart = ";
+	// From Mission 1's win screen to Mission 2 started.
+	const string Next = "wait 4\nclick win_01_next01\nwait 4\nclick mission_startbutton\nwait 4\n";
+	// The pistol fires as it is pressed, and takes the next press once its fire rate has passed.
+	const string PistolShot = "press play_01_firebtn01\nwait 0.1\nrelease play_01_firebtn01\nwait 0.5\n";
 
 	// What each "show" printed: [1] is the first.
 	static string[] Shows(string script, string dir = null)
@@ -113,34 +116,31 @@ public class GameplayTests
 	}
 
 	[Fact]
-	public void Pistol_FiresWhileHeld_ReloadsWhenEmpty_AndHitsWhenAimed()
+	public void Pistol_PlaysMissionTwo_FiresWhileHeld_ReloadsWhenEmpty_AndHitsWhenAimed()
 	{
-		// The first mission played with the pistol (cart 12, fire rate 0.3, reload 1.5 + 800 / 50² = 1.82 s).
-		string dir = Host.NewDataDir();
-		Host.Run("", dir);
-		new YxSqliteOrmHelper(Path.Combine(dir, "sniper.db")).sqliteHelper.ExecuteNonQuery(
-			"UPDATE MissionInfo SET weapon_type = @p0 WHERE ID = @p1", 3, "MissionInfo_01");
-
-		string[] s = Shows("wait 2\nclick dailybonus_01_close\nwait 1\n" + Start + "drag playing_rotateview 480 0\n"
+		// Mission 2, after Mission 1, is played with the pistol (cart 12, fire rate 0.3, reload 1.5 + 800 / 50² = 1.82 s).
+		string[] s = Shows(Start + ZoomAndFire + Next + "show\ndrag playing_rotateview 480 0\n"
 			+ "press play_01_firebtn01\nwait 1\nrelease play_01_firebtn01\nwait 1\nshow\n"
 			+ "press play_01_firebtn01\nwait 3\nshow\nrelease play_01_firebtn01\nwait 2\nshow\n"
-			+ "drag playing_rotateview -480 0\ndrag playing_zoomthumb 0 160\nwait 1\npress play_01_firebtn01\nwait 1\nshow\n", dir);
+			+ "drag playing_rotateview -404 0\n" + PistolShot + "drag playing_rotateview -152 0\n" + PistolShot + "wait 1\nshow\n");
 
-		Assert.Contains(Cart + "8/12", s[1]);
-		Assert.Contains(Cart + "0/12", s[2]);
-		Assert.Contains("play_01_reload fill=", s[2]);
-		Assert.Contains(Cart + "12/12", s[3]);
-		Assert.StartsWith("WinState", s[4]);
+		Assert.StartsWith("PlayingState", s[1]);
+		Assert.Contains("play_01_target01 = Kill both targets.([ff0000]0/2[-])", s[1]);
+		Assert.Contains(Cart + "8/12", s[2]);
+		Assert.Contains(Cart + "0/12", s[3]);
+		Assert.Contains("play_01_reload fill=", s[3]);
+		Assert.Contains(Cart + "12/12", s[4]);
+		Assert.StartsWith("WinState", s[5]);
 	}
 
 	[Fact]
-	public void ThirdMissionWon_OpensRateState_WhichGoesBack()
+	public void ThirdMission_RecommendsEagleEyeWhoseButtonOpensPowerUps_AndItsWinOpensRateState()
 	{
 		// Mission 2: targets at x = ±5, z = 60 (4.76 degrees). Mission 3: at x = -8, 0, 8, z = 70 (6.52 degrees).
-		string next = "wait 4\nclick reward_01_close\nclick win_01_next01\nwait 4\nclick mission_startbutton\nwait 4\n";
-		string[] s = Shows(Start + ZoomAndFire + next
-			+ "drag playing_rotateview 76 0\n" + ZoomAndFire + "wait 0.2\nshow\nwait 3\ndrag playing_rotateview -1738 0\n"
-			+ "press play_01_firebtn01\n" + next
+		string[] s = Shows(Start + ZoomAndFire + Next
+			+ "drag playing_rotateview 76 0\n" + PistolShot + "show\ndrag playing_rotateview -152 0\n" + PistolShot
+			+ "wait 4\nclick reward_01_close\nclick win_01_next01\nwait 4\nclick mission_recommendbutton\nwait 1\nshow\n"
+			+ "click recommend_01_powerupbtn\nwait 2\nshow\nback\nwait 2\nclick mission_startbutton\nwait 4\n"
 			+ "drag playing_rotateview 104 0\n" + ZoomAndFire + "wait 3\ndrag playing_rotateview -2375 0\npress play_01_firebtn01\n"
 			+ "wait 3\ndrag playing_rotateview 1189 0\npress play_01_firebtn01\nwait 3\npress play_01_firebtn01\n"
 			+ "wait 4\nshow\nclick rate_later01\nwait 1\nshow\n");
@@ -148,8 +148,13 @@ public class GameplayTests
 		Assert.StartsWith("PlayingState", s[1]);
 		Assert.Contains("play_01_target01 = Kill both targets.([ff0000]1/2[-])", s[1]);
 		Assert.Contains("play_01panel/headshot/label", s[1]);
-		Assert.StartsWith("RateState", s[2]);
-		Assert.Contains("rate_content01 = ", s[2]);
-		Assert.StartsWith("WinState", s[3]);
+		// The item entry comes first, so it is shown and sets what the power-up button opens.
+		Assert.StartsWith("RecommendState", s[2]);
+		Assert.Contains("recommend_recommend01count = 1/1", s[2]);
+		Assert.StartsWith("PowerUpsBuyState", s[3]);
+		Assert.Contains("buyitem_01_itemtxt1 = Eagle Eye", s[3]);
+		Assert.StartsWith("RateState", s[4]);
+		Assert.Contains("rate_content01 = ", s[4]);
+		Assert.StartsWith("WinState", s[5]);
 	}
 }

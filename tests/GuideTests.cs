@@ -11,10 +11,10 @@ public class GuideTests
 	// Once the main tutorial is done (after the first run) the daily dialog opens by itself: close it.
 	const string CloseDaily = "wait 2\nclick dailybonus_01_close\nwait 1\n";
 
-	// A data folder after a first run, with SQL (parameters @p0..) run on its database.
+	// A data folder (no recharge offer) after a first run, with SQL (parameters @p0..) run on its database.
 	static string Data(string sql, params object[] values)
 	{
-		string dir = Host.NewDataDir();
+		string dir = Host.NoRechargeDataDir();
 		Host.Run("", dir);
 		new YxSqliteOrmHelper(Path.Combine(dir, "sniper.db")).sqliteHelper.ExecuteNonQuery(sql, values);
 		return dir;
@@ -31,7 +31,7 @@ public class GuideTests
 	[Fact]
 	public void Guides_ActInOrderOnTheMainMenu_AtMostOnceInFiveSeconds_RedPointDoneOnClick()
 	{
-		string dir = Host.NewDataDir();
+		string dir = Host.NoRechargeDataDir();
 		string[] s = Shows("wait 4\n" + Return + "show\nback\nwait 2\nshow\nwait 3\n" + Return + "show\nback\nwait 5\n" + Return
 			+ "show\nwait 1\nclick recommend_01_close\nwait 5\n" + Return + "click main_framebtn/redpoint(Clone)\nclick main_framebtn\nwait 2\nshow\n", dir);
 		Assert.StartsWith("GuideState", s[1]);

@@ -1,4 +1,6 @@
 using System.Diagnostics;
+using jalriNor.Datas.Sqlites.YxSqlite;
+using jalriNor.Excel;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -10,6 +12,19 @@ public static class Host
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "sniper-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
+		return dir;
+	}
+
+	/// <summary>
+	/// A fresh data folder with the database made and the paint's recharge offer off. The main menu opens that offer
+	/// 1.5 s after it shows the M24, which it picks at random, over the buttons that a test of something else clicks.
+	/// </summary>
+	public static string NoRechargeDataDir()
+	{
+		string dir = NewDataDir();
+		YxSqliteOrmHelper orm = new YxSqliteOrmHelper(Path.Combine(dir, "sniper.db"));
+		new SniperGenerator().Generate(orm);
+		orm.sqliteHelper.ExecuteNonQuery("UPDATE PaintInfo SET recharge=@p0", 0);
 		return dir;
 	}
 

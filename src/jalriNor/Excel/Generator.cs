@@ -8,7 +8,7 @@ namespace jalriNor.Excel
 {
     /// <summary>
     /// Creates the database from the sheets: Resources/Excel/&lt;Table&gt;.txt, tab-separated, header row =
-    /// column names. A missing table is created and filled; when the stored version is below GetVersion(),
+    /// column names. A missing table is created and filled; when the stored version is missing or below GetVersion(),
     /// missing rows of an existing table are added and its [Column(Upgrade = true)] columns refreshed.
     /// </summary>
     public abstract class Generator
@@ -20,7 +20,7 @@ namespace jalriNor.Excel
 
         public virtual void Generate(IOrm orm)
         {
-            bool upgrade = orm.IsTableExist<DbInfo>() && int.Parse(orm.SelectAll<DbInfo>()[0].value) < GetVersion();
+            bool upgrade = !orm.IsTableExist<DbInfo>() || int.Parse(orm.SelectAll<DbInfo>()[0].value) < GetVersion();
             GenerateTables(orm, upgrade);
             // Stored last: the table generators above must still see the old version.
             if (!orm.IsTableExist<DbInfo>())
