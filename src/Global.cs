@@ -59,6 +59,7 @@ public class Global : SingletonScript<Global>
 	{
 		// The scene is in: the input lock held while it loaded ends.
 		NGUIManager.Instance.IsLocked = false;
+		NGUIManager.Instance.LeaveScene();
 		switch (Application.loadedLevelName)
 		{
 		case Main:

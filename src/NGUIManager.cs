@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using jalriNor.Legion;
@@ -89,6 +90,25 @@ public class NGUIManager : SingletonScript<NGUIManager>
 			state.Active(false);
 		}
 		return state;
+	}
+
+	/// <summary>
+	/// Called when a scene has loaded: the states of the scene left (all but the current one, the loading
+	/// screen) are taken out, so that the new scene makes its own, and destroyed once the router has finished
+	/// the transitions before this.
+	/// </summary>
+	public void LeaveScene()
+	{
+		List<IUIState> left = new List<IUIState>(states.Values);
+		left.Remove(CurrentState);
+		left.ForEach(state => states.Remove(state.Key()));
+		DoodleLegion.Instance.Run(DestroyStates(left));
+	}
+
+	private IEnumerator DestroyStates(List<IUIState> left)
+	{
+		left.ForEach(state => state.Destroy());
+		yield break;
 	}
 
 	void Update()

@@ -50,6 +50,20 @@ public class GameplayTests
 	}
 
 	[Fact]
+	public void MainMenu_IsMadeAgainAfterEachMission_AndShowsTheLevelTheWinsGave()
+	{
+		// 50 experience after Mission 1, 110 after Mission 2: level 2 (100) and a tenth of the way to level 3 (300).
+		string[] s = Shows(Start + ZoomAndFire + "wait 4\nclick win_01_quit01\nwait 4\nshow\nback\nwait 1\n" + Start
+			+ "drag playing_rotateview 76 0\n" + PistolShot + "drag playing_rotateview -152 0\n" + PistolShot
+			+ "wait 4\nclick reward_01_close\nclick win_01_quit01\nwait 4\nshow\n");
+
+		Assert.Contains("main_levellabel = LV.1", s[1]);
+		Assert.Contains("main_topbar/main_level/main_progress fill=0.50", s[1]);
+		Assert.Contains("main_levellabel = LV.2", s[2]);
+		Assert.Contains("main_topbar/main_level/main_progress fill=0.05", s[2]);
+	}
+
+	[Fact]
 	public void Mission_IsLostWhenItsTimeRunsOut_AndRetryReopensIt()
 	{
 		string[] s = Shows(Start + "wait 115\nshow\nwait 4\nshow\nwait 2\nclick lose_01_restart01\nwait 4\nshow\n");

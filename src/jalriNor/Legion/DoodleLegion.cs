@@ -63,7 +63,7 @@ namespace jalriNor.Legion
 			yield return push ? to.PushIn(from, messages) : to.PopIn(from, messages);
 		}
 
-		private void Run(IEnumerator transition)
+		internal void Run(IEnumerator transition)
 		{
 			transitions.Enqueue(transition);
 			if (!running)
