@@ -115,15 +115,14 @@ public abstract class AbsSniperPanelState : AbsNGUIPanelState
 			//防止重复调用
 			lastGuideTime = Time.realtimeSinceStartup;
 			
-			// Input stays locked during the one-second delay; if the panel is no longer current,
-			// the callback leaves the lock as it is.
+			// Input stays locked during the one-second delay and is released either way; the guide
+			// shows only if the panel is still current.
 			SingletonScript<NGUIManager>.Instance.IsLocked = true;
 			SingletonScript<Handler>.Instance.HandleDelay(delegate
 			{
+				SingletonScript<NGUIManager>.Instance.IsLocked = false;
 				if(SingletonScript<NGUIManager>.Instance.CurrentState == this)
 				{
-					SingletonScript<NGUIManager>.Instance.IsLocked = false;
-					
 					LtoInfo ltoInfo = GameData.Instance.GetLtoInfoByKey(info.btn_action);
 					switch(info.pack_type)
 					{

@@ -50,16 +50,19 @@ public class GuideTests
 	}
 
 	[Fact]
-	public void WeaponOffer_ShowsDiscountTextAndCountdown_OkOpensWeaponScreen()
+	public void WeaponOffer_ShowsDiscountTextAndCountdown_OkOpensWeaponScreen_AndBackTheMenuAnswers()
 	{
+		// Open over five seconds, OK passes the menu, whose next guide check locks input for a second and lets go.
 		string dir = Data("UPDATE GuideInfo SET isDone=1 WHERE ID IN ('GuideInfo_01','GuideInfo_02')");
-		string[] s = Shows(CloseDaily + "wait 2\n" + Return + "show\nwait 1\nclick recommend_01_okbtn\nwait 2\nshow\n", dir);
+		string[] s = Shows(CloseDaily + "wait 2\n" + Return + "show\nwait 6\nclick recommend_01_okbtn\nwait 2\nshow\n"
+			+ "back\nwait 2\nclick main_playbutton\nwait 1\nshow\n", dir);
 		Assert.StartsWith("RecommendWeaponState", s[1]);
 		Assert.Matches(@"recommend_time = TIME LEFT:47:59:5\d\n", s[1]);
 		Assert.Contains("shop_sale01 = 40%\n", s[1]);
 		Assert.Contains("recommend_01_title = SPECIAL OFFER\n", s[1]);
 		Assert.Contains("recommend_01_contents = Get the Sniper Rifle SVD now with 40% off!\n", s[1]);
 		Assert.StartsWith("WeaponSelectState", s[2]);
+		Assert.StartsWith("MissionState", s[3]);
 	}
 
 	[Fact]
