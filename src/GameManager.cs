@@ -89,6 +89,7 @@ public class GameManager : SingletonScript<GameManager>
 	private void End<T>(params object[] messages) where T : IUIState
 	{
 		playing = false;
+		GameContext.Instance.st_time_played += (int)missionTime;
 		DoodleLegion.Instance.UINext<T>(messages);
 		StartCoroutine(ResumeTime());
 	}

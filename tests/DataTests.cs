@@ -103,6 +103,10 @@ public class DataTests
 		Assert.False(svd.IsVIPInavailable());
 
 		Assert.Equal((true, false), (sniper.IsOwned(), svd.IsOwned()));
+		// A weapon gained counts among those owned, and its rating may be the best.
+		data.UpdateItemInfo(svd.ID, 1, true);
+		Assert.Equal((4, 150), (context.st_weapon_owned, context.st_highest_rating));
+		data.UpdateItemInfo(svd.ID, -1, true);
 		Assert.Equal((true, false), (sniper.IsEquiped(), svd.IsEquiped()));
 		context.SetKvPref("PLAYER_EQUIPED_SNIPER", svd.ID);
 		Assert.Equal((false, true), (sniper.IsEquiped(), svd.IsEquiped()));
@@ -121,7 +125,7 @@ public class DataTests
 		Assert.Equal((400, 0, true, 1), (Count("item01"), sniper.partMuzzleLevel, sniper.IsUpgrading("muzzle"), context.st_weapon_upgrade));
 		Thread.Sleep(1100);
 		Engine.Frame();
-		Assert.Equal((1, false), (sniper.partMuzzleLevel, sniper.IsUpgrading("muzzle")));
+		Assert.Equal((1, false, 110), (sniper.partMuzzleLevel, sniper.IsUpgrading("muzzle"), context.st_highest_rating));
 		Assert.Equal(1, Stored<WeaponInfo>(w => w.ID == sniper.ID).partMuzzleLevel);
 
 		// Level 2 takes 600 s; finishing now costs 10 gold.

@@ -130,6 +130,20 @@ public class EconomyTests
 	}
 
 	[Fact]
+	public void PlayerInfo_FiguresCountTheMissionPlayed_TheGoldSpent_AndTheWeaponsOwned()
+	{
+		// The one power-up used, a pack of ten bought with 40 gold, then the target killed by a head shot, its first hit.
+		string[] s = Shows("click main_playbutton\nwait 2\nclick mission_startbutton\nwait 4\n"
+			+ "click play_01_skill01P/play_01_skilbtn01\nclick play_01_skill01P/play_01_skilbtn01\nwait 1\nclick buyitem_01_goldbtn02\nwait 1\n"
+			+ "back\nwait 1\npress play_01_firebtn01\nrelease play_01_firebtn01\nwait 2\npress play_01_firebtn01\nwait 4\n"
+			+ "click win_01_quit01\nwait 4\nback\nwait 1\nclick main_levelbutton\nwait 1\nshow\n", Host.NewDataDir());
+		Assert.StartsWith("PlayerInfoState", s[1]);
+		Assert.Contains("Quick kills: 1", s[1]);
+		Assert.Contains("Time played: 5\\nMissions completed: 1", s[1]);
+		Assert.Contains("Weapons owned: 3\\nPower-ups used: 1\\nGold spent: 40\\nHighest rating: 100", s[1]);
+	}
+
+	[Fact]
 	public void Shop_PacksGoToBillingWhichGrantsNothing()
 	{
 		string output = Host.Run("click main_framegold01\nwait 1\nshow\nclick buckgoldshop_itempanel02/buckgoldshop_goldbtn03\nwait 1\n"

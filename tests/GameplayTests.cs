@@ -127,6 +127,8 @@ public class GameplayTests
 		Assert.Contains(Cart + "∞", s[1]);
 		Assert.StartsWith("PlayerInfoState", s[2]);
 		Assert.Contains("Explode kills: 1", s[2]);
+		// Hit before the explosion killed it, it was no quick kill.
+		Assert.Contains("Quick kills: 0", s[2]);
 	}
 
 	[Fact]

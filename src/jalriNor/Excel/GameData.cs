@@ -35,6 +35,7 @@ namespace jalriNor.Excel
                     GameContext.Instance.SetKvPref(EQUIP_KEYS[slot - 1], weapon.ID);
                 }
             }
+            CountWeapons();
             // On a new calendar day the daily challenges and the daily mission start afresh.
             string today = DateTime.Now.ToString("yyyy-MM-dd");
             if (GameContext.Instance.GetKvPref<string>("DAILY_CHALLENGE_DAY") != today)
@@ -62,6 +63,11 @@ namespace jalriNor.Excel
         public void Update<T>(T row)
         {
             orm.Update(row);
+            // A weapon is written back when an upgrade of it ends.
+            if (row is WeaponInfo)
+            {
+                CountWeapons();
+            }
         }
 
         private void OnBgTimer(TimeProvider.BgTimer timer)
@@ -112,6 +118,14 @@ namespace jalriNor.Excel
             if (save)
             {
                 Update(item);
+            }
+            if (itemId == "item02" && delta < 0)
+            {
+                GameContext.Instance.st_gold_spent -= delta;
+            }
+            if (SelectAll<WeaponInfo>().Exists(w => w.ID == itemId))
+            {
+                CountWeapons();
             }
             DoodleLegion.Instance.EventPost(item);
         }
@@ -250,6 +264,23 @@ namespace jalriNor.Excel
             w.asName = w.model_id + "_asl";
             w.partAsNames = w.partAsNames ?? new string[0];
             return w;
+        }
+
+        // The player's weapon figures: how many weapons are owned, and the best current rating among them.
+        private void CountWeapons()
+        {
+            int owned = 0;
+            int best = 0;
+            foreach (WeaponInfo weapon in SelectAll<WeaponInfo>())
+            {
+                if (weapon.IsOwned())
+                {
+                    owned++;
+                    best = Math.Max(best, WeaponInfoCalc(weapon).GetRatingCurrent());
+                }
+            }
+            GameContext.Instance.st_weapon_owned = owned;
+            GameContext.Instance.st_highest_rating = best;
         }
 
         public WeaponUpgrade GetWeaponUpgrade(string weaponId, string partName, int level)

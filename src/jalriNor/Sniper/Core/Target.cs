@@ -16,6 +16,7 @@ namespace jalriNor.Sniper.Core
 		public float hp = 50;
 		public SphereCollider head;
 		public SphereCollider body;
+		private bool wounded;
 
 		void Awake()
 		{
@@ -70,6 +71,9 @@ namespace jalriNor.Sniper.Core
 			{
 				return;
 			}
+			// A target killed by the first hit it takes is a quick kill.
+			bool firstHit = !wounded;
+			wounded = true;
 			hp -= damage;
 			if (hp > 0)
 			{
@@ -87,6 +91,10 @@ namespace jalriNor.Sniper.Core
 			if (exploded)
 			{
 				GameContext.Instance.st_explode_killed++;
+			}
+			if (firstHit)
+			{
+				GameContext.Instance.st_quick_killed++;
 			}
 			switch (gun.weaponInfo.type)
 			{
