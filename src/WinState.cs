@@ -128,7 +128,10 @@ public class WinState : AbsSniperPanelState
             if (playingSceneParam.missionInfo.ID.Equals("MissionInfo_03"))
             {
                 b_left = RateCheck();
-                if (b_left) Handler.Instance.HandleDelay(() => Legion.DoodleLegion.Instance.UINext<RateState>(), 3.3f);
+                if (b_left)
+                {
+                    Handler.Instance.HandleDelay(() => Legion.DoodleLegion.Instance.UINext<RateState>(), 3.3f);
+                }
             }
 
             // A level-up counts only when the new level equals the former next level and differs

@@ -45,17 +45,17 @@ public class DataTests
 
 		// A current database is left as it is.
 		YxSqliteHelper sql = orm.sqliteHelper;
-		sql.ExecuteNonQuery("UPDATE FestivalInfo SET name=@p0 WHERE ID='FestivalInfo_01'", "OLD");
+		sql.ExecuteNonQuery("UPDATE FestivalInfo SET name=@p0 WHERE ID=@p1", "OLD", "FestivalInfo_01");
 		new SniperGenerator().Generate(orm);
 		Assert.Equal("OLD", Stored<FestivalInfo>(f => f.ID == "FestivalInfo_01").name);
 
 		// An old one: missing rows come back, rows are refreshed in place, event_group is added.
-		sql.ExecuteNonQuery("UPDATE DbInfo SET value='1'");
-		sql.ExecuteNonQuery("DELETE FROM FestivalInfo WHERE ID='FestivalInfo_02'");
-		sql.ExecuteNonQuery("DELETE FROM EventInfo WHERE ID='EventInfo_06'");
+		sql.ExecuteNonQuery("UPDATE DbInfo SET value=@p0", "1");
+		sql.ExecuteNonQuery("DELETE FROM FestivalInfo WHERE ID=@p0", "FestivalInfo_02");
+		sql.ExecuteNonQuery("DELETE FROM EventInfo WHERE ID=@p0", "EventInfo_06");
 		sql.ExecuteNonQuery("ALTER TABLE EventInfo DROP COLUMN event_group");
-		sql.ExecuteNonQuery("DELETE FROM ItemInfo WHERE ID='item06'");
-		sql.ExecuteNonQuery("UPDATE WeaponInfo SET name='old', partMuzzleLevel=1 WHERE ID='WeaponInfo_01'");
+		sql.ExecuteNonQuery("DELETE FROM ItemInfo WHERE ID=@p0", "item06");
+		sql.ExecuteNonQuery("UPDATE WeaponInfo SET name=@p0, partMuzzleLevel=@p1 WHERE ID=@p2", "old", 1, "WeaponInfo_01");
 		new SniperGenerator().Generate(orm);
 
 		Assert.Equal("EASTER", Stored<FestivalInfo>(f => f.ID == "FestivalInfo_01").name);

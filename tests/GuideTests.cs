@@ -53,7 +53,7 @@ public class GuideTests
 	public void WeaponOffer_ShowsDiscountTextAndCountdown_OkOpensWeaponScreen_AndBackTheMenuAnswers()
 	{
 		// Open over five seconds, OK passes the menu, whose next guide check locks input for a second and lets go.
-		string dir = Data("UPDATE GuideInfo SET isDone=1 WHERE ID IN ('GuideInfo_01','GuideInfo_02')");
+		string dir = Data("UPDATE GuideInfo SET isDone=@p0 WHERE ID IN (@p1, @p2)", 1, "GuideInfo_01", "GuideInfo_02");
 		string[] s = Shows(CloseDaily + "wait 2\n" + Return + "show\nwait 6\nclick recommend_01_okbtn\nwait 2\nshow\n"
 			+ "back\nwait 2\nclick main_playbutton\nwait 1\nshow\n", dir);
 		Assert.StartsWith("RecommendWeaponState", s[1]);
@@ -68,7 +68,7 @@ public class GuideTests
 	[Fact]
 	public void MainMenuOffer_CountsDown_AndEndsWhenItsTimeRunsOut()
 	{
-		string dir = Data("UPDATE LtoInfo SET is_offering=1 WHERE key='Sale_01'");
+		string dir = Data("UPDATE LtoInfo SET is_offering=@p0 WHERE key=@p1", 1, "Sale_01");
 		string prefs = Path.Combine(dir, "PlayerPrefs.txt");
 		File.AppendAllText(prefs, "s\tBG_TIMERS\tTIMER_LTO_Sale_01\\t" + DateTime.Now.AddHours(1).Ticks + "\\tSale_01\\n\n");
 		Assert.Matches(@"main_recommendlabel = 00:59:[0-5]\d\n", Shows(CloseDaily + "show\n", dir)[1]);
@@ -81,7 +81,7 @@ public class GuideTests
 	[Fact]
 	public void Recommendation_ShowsTargets_ButtonsOpenUpgradeWeaponAndPowerUps()
 	{
-		string dir = Data("UPDATE MissionInfo SET recommend='item05:1,KEY_DAMAGE:60,KEY_ZOOM:40' WHERE ID='MissionInfo_01'");
+		string dir = Data("UPDATE MissionInfo SET recommend=@p0 WHERE ID=@p1", "item05:1,KEY_DAMAGE:60,KEY_ZOOM:40", "MissionInfo_01");
 		string open = "click mission_recommendbutton\nwait 1\n";
 		string[] s = Shows(CloseDaily + "click main_playbutton\nwait 1\n" + open + "show\nclick recommend_01_upgradebtn\nwait 2\nshow\nback\nwait 1\n"
 			+ open + "click recommend_01_weaponbtn\nwait 2\nshow\nback\nwait 1\n" + open + "click recommend_01_powerupbtn\nwait 2\nshow\n", dir);
@@ -95,7 +95,7 @@ public class GuideTests
 		Assert.Contains("buyitem_01_itemtxt1 = Unlimited Ammo\n", s[4]);
 
 		// With every sniper rifle owned there is no weapon to recommend: no weapon button.
-		new YxSqliteOrmHelper(Path.Combine(dir, "sniper.db")).sqliteHelper.ExecuteNonQuery("UPDATE ItemInfo SET count=1 WHERE ID='WeaponInfo_03'");
+		new YxSqliteOrmHelper(Path.Combine(dir, "sniper.db")).sqliteHelper.ExecuteNonQuery("UPDATE ItemInfo SET count=@p0 WHERE ID=@p1", 1, "WeaponInfo_03");
 		s = Shows(CloseDaily + "click main_playbutton\nwait 1\n" + open + "click recommend_01_weaponbtn\nshow\n", dir);
 		Assert.StartsWith("RecommendState", s[1]);
 		Assert.Contains("error: no active object recommend_01_weaponbtn", s[0]);

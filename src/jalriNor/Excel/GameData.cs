@@ -183,7 +183,8 @@ namespace jalriNor.Excel
 
         public float GetLevelupProgress()
         {
-            Levelup current = GetCurrentLevelup(), next = GetNextLevelup();
+            Levelup current = GetCurrentLevelup();
+            Levelup next = GetNextLevelup();
             return current == next ? 1f : (GetItemInfo("itemexp").count - current.exp) * 1f / (next.exp - current.exp);
         }
 
@@ -246,7 +247,8 @@ namespace jalriNor.Excel
             w.bodyUpgrades = upgrades.FindAll(u => u.part == WeaponInfo.PART_BODY);
             w.scopeUpgrades = upgrades.FindAll(u => u.part == WeaponInfo.PART_SCOPE);
             w.magazineUpgrades = upgrades.FindAll(u => u.part == WeaponInfo.PART_MAGAZINE);
-            int[] upgraded = new int[6], max = new int[6];
+            int[] upgraded = new int[6];
+            int[] max = new int[6];
             foreach (WeaponUpgrade u in upgrades)
             {
                 int[] adds = { u.damage, u.reload, u.zoom, u.stability, u.cart, u.rating };
@@ -256,10 +258,18 @@ namespace jalriNor.Excel
                     upgraded[i] += u.level <= w.GetPartLevel(u.part) ? adds[i] : 0;
                 }
             }
-            w.damageUpgraded = upgraded[0]; w.reloadUpgraded = upgraded[1]; w.zoomUpgraded = upgraded[2];
-            w.stabilityUpgraded = upgraded[3]; w.cartUpgraded = upgraded[4]; w.ratingUpgraded = upgraded[5];
-            w.damageMax = w.damage + max[0]; w.reloadMax = w.reload + max[1]; w.zoomMax = w.zoom + max[2];
-            w.stabilityMax = w.stability + max[3]; w.cartMax = w.cart + max[4]; w.ratingMax = w.rating_init + max[5];
+            w.damageUpgraded = upgraded[0];
+            w.reloadUpgraded = upgraded[1];
+            w.zoomUpgraded = upgraded[2];
+            w.stabilityUpgraded = upgraded[3];
+            w.cartUpgraded = upgraded[4];
+            w.ratingUpgraded = upgraded[5];
+            w.damageMax = w.damage + max[0];
+            w.reloadMax = w.reload + max[1];
+            w.zoomMax = w.zoom + max[2];
+            w.stabilityMax = w.stability + max[3];
+            w.cartMax = w.cart + max[4];
+            w.ratingMax = w.rating_init + max[5];
             w.paintInfo = GetPaintInfoByWeapon(w.ID);
             w.asName = w.model_id + "_asl";
             w.partAsNames = w.partAsNames ?? new string[0];
