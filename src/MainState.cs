@@ -191,7 +191,7 @@ public class MainState : AbsSniperPanelState
         {
             SingletonScript<Handler>.Instance.HandleDelay(() =>
             {
-                if (!SingletonScript<NGUIManager>.Instance.IsLocked && Singleton<DoodleLegion>.Instance.UICurrent() == this)
+                if (!SingletonScript<NGUIManager>.Instance.IsInputLocked && Singleton<DoodleLegion>.Instance.UICurrent() == this && WeaponDetailHolder.sWeaponInfo == weaponInfo)
                 {
                     Singleton<DoodleLegion>.Instance.UINext<RechargeState>(weaponInfo);
                 }
