@@ -81,11 +81,6 @@ public class DailyState : AbsSniperDialogState
 				}
 				else
 				{
-			        // The day counter and first-claim flag advance before RewardOne is known to
-			        // succeed, even when it returns false.
-			        Singleton<GameContext>.Instance.st_game_day++;
-					Singleton<GameContext>.Instance.st_first_dailyreward = true;
-					
 					DailyRewardInfo rewardInfo = null;
 					string rewardId = null;
 					int rewardCount = 0;
@@ -150,9 +145,12 @@ public class DailyState : AbsSniperDialogState
 						}
 					}
 					
-				    // Popups and logging happen only when RewardOne reports success.
+				    // The day counter, the first-claim flag, popups and logging advance only when
+				    // RewardOne reports success.
 				    if (result)
 				    {
+						Singleton<GameContext>.Instance.st_game_day++;
+						Singleton<GameContext>.Instance.st_first_dailyreward = true;
 						Reset();
 						// Weapon rewards open the weapon screen instead of the generic reward
 						// popup.

@@ -66,6 +66,7 @@ public class HttpPost : MonoBehaviour {
 
         Stream stream1 = webrequest.GetRequestStream();
         stream1.Write(data, 0, data.Length);
+        stream1.Dispose();
 
         webrequest.Timeout = 1000 * 90;
         webrequest.Headers.Set("Pragma", "no-cache");

@@ -171,6 +171,7 @@ public class MainState : AbsSniperPanelState
 
         GetCompHolder("main_topbar").Reset(messages);
 
+		offeringLtoInfo = null;
 		List<LtoInfo> ltoInfos = GameData.Instance.GetOfferingLtoInfosWithoutWeapon();
 		if (ltoInfos.Count > 0)
 		{

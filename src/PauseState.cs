@@ -65,9 +65,9 @@ public class PauseState : AbsSniperPanelState
 	            {
 	                PlayingSceneParam param = SingletonScript<Global>.Instance.GetSceneParam<PlayingSceneParam>("Playing");
 	                MainSceneParam mainSceneParam = new MainSceneParam();
-	                // Mission group 1000 returns to the main menu. Any other group goes to the sub
-	                // menu and carries the mission along.
-	                if (param.missionInfo.mission_group == 1000)
+	                // Mission group 1000, or no mission info, returns to the main menu. Any other group
+	                // goes to the sub menu and carries the mission along.
+	                if (param.missionInfo == null || param.missionInfo.mission_group == 1000)
 	                {
 	                    mainSceneParam.nextState = (int)SceneStates.Menu;
 	                }

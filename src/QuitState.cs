@@ -25,12 +25,13 @@ public class QuitState : AbsSniperDialogState
 		} 
 		else
         {
-			// With an ad ready, the buttons move low to make room for it; without one, the
-			// more-games button is hidden and the buttons sit mid-screen.
+			// With an ad ready, the more-games button shows and the buttons move low to make room
+			// for it; without one, the button is hidden and the buttons sit mid-screen.
 			if (DoodlePlatform.IsFullScreenSmallIsReady())
 			{
                 DoodlePlatform.ShowExitAds();
 
+				GetCompHolder("quitpanel").GetComponent<UIAnchor> ("quit_panelmoregames").gameObject.SetActive (true);
 				GetCompHolder("quitpanel").GetComponent<UIAnchor> ("quit_panelmoregames").relativeOffset.y = 0.08f;
 				GetCompHolder("quitpanel").GetComponent<UIAnchor> ("quit_panelno").relativeOffset.y = 0.08f;
 				GetCompHolder("quitpanel").GetComponent<UIAnchor> ("quit_panelyes").relativeOffset.y = 0.08f;
@@ -38,7 +39,6 @@ public class QuitState : AbsSniperDialogState
 			} 
 			else 
 			{
-				// This path deactivates the button and the ready path never turns it back on.
 				GetCompHolder ("quitpanel").GetComponent<UIAnchor> ("quit_panelmoregames").gameObject.SetActive (false);
 
 				GetCompHolder("quitpanel").GetComponent<UIAnchor> ("quit_panelno").relativeOffset.y = 0.4f;

@@ -44,6 +44,7 @@ public class RecommendState : AbsSniperDialogState {
             recommendInfos.RemoveAt(recommendInfos.Count - 1);
         }
 
+        powerUpInfo = null;
         SetRecommendInfos();
 
         List<UIAnchor> anchors = new List<UIAnchor>();
@@ -88,7 +89,7 @@ public class RecommendState : AbsSniperDialogState {
         NGUICompHolder nguiCompHolder = GetCompHolder("recommend_01panel");
         // Centres up to three icons 0.2 apart: three give 0.3, 0.5 and 0.7. Entries past the third
         // are not shown.
-        float offsetX = 0.5f - (recommendInfos.Count - 1) * 1f / 2 * 0.2f;
+        float offsetX = 0.5f - (Math.Min(recommendInfos.Count, 3) - 1) * 1f / 2 * 0.2f;
 
         for (int i = 0; i < 3; ++i) {
             UISprite us = nguiCompHolder.GetComponent<UISprite>("recommend_01_panel01/recommend_recommend0" + (i + 1));
@@ -140,7 +141,7 @@ public class RecommendState : AbsSniperDialogState {
                         {
                             ul.color = Color.yellow;
                         }
-                        ul.text = String.Format("{0}/{1}", powerUpInfo.count, 1);
+                        ul.text = String.Format("{0}/{1}", powerUpInfo.count, recommendInfo.value);
                         break;
                 }
             }

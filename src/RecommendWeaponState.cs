@@ -108,9 +108,14 @@ public class RecommendWeaponState : AbsSniperDialogState
 			
 			gun.Init (string.Empty);
 			
-			// Layer and shader are applied 0.3 seconds after loading.
+			// Layer and shader are applied 0.3 seconds after loading, unless the dialog has closed
+			// and destroyed the weapon by then.
 			Handler.Instance.HandleDelay(delegate
 			{
+				if(weaponGo == null)
+				{
+					return;
+				}
 				UnityHelper.SetLayer(weaponGo.transform, "Item1");
 				foreach(MeshRenderer mesh in weaponGo.GetComponentsInChildren<MeshRenderer>())
 				{

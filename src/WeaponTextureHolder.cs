@@ -121,10 +121,13 @@ public class WeaponTextureHolder : NGUICompHolder
             ts.ResetToBeginning();
             ts.enabled = true;
             // Depth drops back to 90 only after the 0.3 s shrink tween, so the panel stays on top
-            // until it has finished shrinking.
+            // until it has finished shrinking; a grow within that time keeps it on top.
             SingletonScript<Handler>.Instance.HandleDelay(() =>
             {
-                go.transform.GetComponent<UIPanel>().depth = 90;
+                if (!fullScreen)
+                {
+                    go.transform.GetComponent<UIPanel>().depth = 90;
+                }
             }, 0.3f);
         }
     }

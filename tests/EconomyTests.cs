@@ -36,8 +36,10 @@ public class EconomyTests
 	[Fact]
 	public void Daily_ClaimGrantsAndRedraws_ThenSendsPlayerWithoutVipToVipPage()
 	{
-		string[] s = Shows("click main_dailybutton\nwait 1\nshow\nclick DailyRewardInfo000/dailybonus_01_claimbtn91\nwait 1\nshow\n"
-			+ "click reward_01_okbtn\nwait 1\nshow\nclick DailyRewardInfo000/dailybonus_01_claimbtn91\nwait 1\nshow\n", Host.NewDataDir());
+		// A claim on a locked day grants nothing and counts no day.
+		string dir = Host.NewDataDir();
+		string[] s = Shows("click main_dailybutton\nwait 1\nshow\nclick DailyRewardInfo001/dailybonus_01_claimbtn91\nclick DailyRewardInfo000/dailybonus_01_claimbtn91\nwait 1\nshow\n"
+			+ "click reward_01_okbtn\nwait 1\nshow\nclick DailyRewardInfo000/dailybonus_01_claimbtn91\nwait 1\nshow\n", dir);
 		Assert.StartsWith("DailyState", s[1]);
 		Assert.Contains("DailyRewardInfo000/dailybonus_01_day1 = Day 1", s[1]);
 		Assert.Contains("DailyRewardInfo000/dailybonus_01_claim = ", s[1]);
@@ -51,6 +53,7 @@ public class EconomyTests
 		Assert.Contains("DailyRewardInfo000/dailybonus_01_claim = JOIN VIP", s[3]);
 		Assert.StartsWith("PlayerInfoState", s[4]);
 		Assert.Contains("VIP_current/VIP_title = VIP0", s[4]);
+		Assert.Contains("i\tst_game_day\t1\n", File.ReadAllText(Path.Combine(dir, "PlayerPrefs.txt")));
 	}
 
 	[Fact]

@@ -63,6 +63,12 @@ public class GuideTests
 		Assert.Contains("recommend_01_contents = Get the Sniper Rifle SVD now with 40% off!\n", s[1]);
 		Assert.StartsWith("WeaponSelectState", s[2]);
 		Assert.StartsWith("MissionState", s[3]);
+
+		// Closed within 0.3 s of its weapon's load, it leaves nothing that throws later.
+		dir = Data("UPDATE GuideInfo SET isDone=@p0 WHERE ID IN (@p1, @p2)", 1, "GuideInfo_01", "GuideInfo_02");
+		s = Shows(CloseDaily + "wait 2\nclick main_weaponbutton\nwait 1\nback\nwait 1.75\nshow\nclick recommend_01_close\nwait 1\nshow\n", dir);
+		Assert.StartsWith("RecommendWeaponState", s[1]);
+		Assert.StartsWith("MainState", s[2]);
 	}
 
 	[Fact]
