@@ -171,7 +171,7 @@ public abstract class AbsSniperPanelState : AbsNGUIPanelState
 								ltoInfo.Init();
 								ltoInfo.Offering(true);
 								SingletonScript<NGUIManager>.Instance.IsLocked = false;
-								DorsaLor.Instance.UINext<RecommendWeaponState>(weaponInfo, ltoInfo);
+								DoodleLegion.Instance.UINext<RecommendWeaponState>(weaponInfo, ltoInfo);
 							}
 							break;
 						}
@@ -179,7 +179,7 @@ public abstract class AbsSniperPanelState : AbsNGUIPanelState
 						//触发
 						GameData.Instance.TriggerGuideInfo(info);
 						SingletonScript<NGUIManager>.Instance.IsLocked = false;
-						DorsaLor.Instance.UINext<GuideState>(info);
+						DoodleLegion.Instance.UINext<GuideState>(info);
 						
 						if(ltoInfo != null)
 						{

@@ -1,4 +1,2 @@
-// The router is reached under two more names in the first commit: DorsaLor, and Legion.DoodleLegion from files
-// that do not import jalriNor. Both point at the one router, jalriNor.Legion.DoodleLegion.
+// Files that do not import jalriNor reach the router as Legion.DoodleLegion.
 global using Legion = jalriNor.Legion;
-global using DorsaLor = jalriNor.Legion.DoodleLegion;

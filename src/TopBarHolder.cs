@@ -35,43 +35,43 @@ public class TopBarHolder : NGUICompHolder
 		{
 		case "main_backbutton":
 			//将back改为setting
-			if(DorsaLor.Instance.UICurrent().Key().Equals(typeof(MainState).Name))
+			if(DoodleLegion.Instance.UICurrent().Key().Equals(typeof(MainState).Name))
 			{
-				DorsaLor.Instance.UINext<SettingState>();
+				DoodleLegion.Instance.UINext<SettingState>();
 			}
 			else
 			{
-				DorsaLor.Instance.UILast();
+				DoodleLegion.Instance.UILast();
 			}
 			break;
 		case "main_backbutton1":
-			if(DorsaLor.Instance.UICurrent().Key().Equals(typeof(MainState).Name))
+			if(DoodleLegion.Instance.UICurrent().Key().Equals(typeof(MainState).Name))
 			{
-				DorsaLor.Instance.UINext<SettingState>();
+				DoodleLegion.Instance.UINext<SettingState>();
 			}
 			else
 			{
-				DorsaLor.Instance.UILast();
+				DoodleLegion.Instance.UILast();
 			}
 			break;
 		case "main_levelbutton":
-			DorsaLor.Instance.UINext<PlayerInfoState>();
+			DoodleLegion.Instance.UINext<PlayerInfoState>();
 			break;
 		case "main_framegold01":
-			DorsaLor.Instance.UINext<PaymentState>("item02");
+			DoodleLegion.Instance.UINext<PaymentState>("item02");
 			break;
 		case "main_framemoney01":
-			DorsaLor.Instance.UINext<PaymentState>("item01");
+			DoodleLegion.Instance.UINext<PaymentState>("item01");
 			break;
 		case "main_energy01":
 			// The energy screen opens only while energy is below its limit.
 			if(!GameData.Instance.IsEnergyFull())
 			{
-				DorsaLor.Instance.UINext<EnergyState>();
+				DoodleLegion.Instance.UINext<EnergyState>();
 			}
 			break;
 		case "main_vip_icon":
-			DorsaLor.Instance.UINext<PlayerInfoState>(PlayerInfoState.PageInfo.Vip);//点击后直接转到Vip列表
+			DoodleLegion.Instance.UINext<PlayerInfoState>(PlayerInfoState.PageInfo.Vip);//点击后直接转到Vip列表
 			// Locks input for half a second while the player info screen opens on the VIP page.
 			SingletonScript<NGUIManager>.Instance.IsLocked = true;
 			SingletonScript<Handler>.Instance.HandleDelay(delegate 
@@ -86,9 +86,9 @@ public class TopBarHolder : NGUICompHolder
 	{
 		base.Init ();
 		
-		DorsaLor.Instance.EventRegister<ItemInfo>(OnItemInfo);
-		DorsaLor.Instance.EventRegister<TimeProvider.BgTimer>(OnBgTimer);
-		DorsaLor.Instance.EventRegister<VipInfo>(OnVipInfo);
+		DoodleLegion.Instance.EventRegister<ItemInfo>(OnItemInfo);
+		DoodleLegion.Instance.EventRegister<TimeProvider.BgTimer>(OnBgTimer);
+		DoodleLegion.Instance.EventRegister<VipInfo>(OnVipInfo);
 		
 		// Fills the labels once at start; later changes arrive through the registered events.
 		OnItemInfo(GameData.Instance.GetItemInfo("item02"));
@@ -122,9 +122,9 @@ public class TopBarHolder : NGUICompHolder
 	{
 		base.Destroy ();
 		// Same three handlers as registered in Init, so no callback reaches a destroyed bar.
-		DorsaLor.Instance.EventUnregister<ItemInfo>(OnItemInfo);
-		DorsaLor.Instance.EventUnregister<TimeProvider.BgTimer>(OnBgTimer);
-		DorsaLor.Instance.EventUnregister<VipInfo>(OnVipInfo);
+		DoodleLegion.Instance.EventUnregister<ItemInfo>(OnItemInfo);
+		DoodleLegion.Instance.EventUnregister<TimeProvider.BgTimer>(OnBgTimer);
+		DoodleLegion.Instance.EventUnregister<VipInfo>(OnVipInfo);
 	}
 	
 	private void OnItemInfo(ItemInfo itemInfo)

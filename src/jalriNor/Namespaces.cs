@@ -1,4 +1,4 @@
-// Namespaces that first-commit files name in a `using` but take nothing from. A `using` needs its namespace to
+// Namespaces that game files name in a `using` but take nothing from. A `using` needs its namespace to
 // exist, so each holds one empty internal marker.
 
 // CreditsState, DailyState, RecommendWeaponState, RewardState, SettingState (the router is jalriNor.Legion).
