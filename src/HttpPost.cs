@@ -64,19 +64,18 @@ public class HttpPost : MonoBehaviour {
         webrequest.ContentLength = data.Length;
         webrequest.ContentType = "application/json";
 
-        Stream stream1 = webrequest.GetRequestStream();
-        stream1.Write(data, 0, data.Length);
-        stream1.Dispose();
+        Stream requestStream = webrequest.GetRequestStream();
+        requestStream.Write(data, 0, data.Length);
+        requestStream.Dispose();
 
         webrequest.Timeout = 1000 * 90;
         webrequest.Headers.Set("Pragma", "no-cache");
         HttpWebResponse response = (HttpWebResponse)webrequest.GetResponse();
         Stream stream = response.GetResponseStream();
-        Encoding encoding = Encoding.UTF8;
-        StreamReader readStr = new StreamReader(stream, encoding);
-        string data2 = readStr.ReadToEnd();
+        StreamReader readStr = new StreamReader(stream, Encoding.UTF8);
+        string responseText = readStr.ReadToEnd();
         stream.Dispose();
         readStr.Dispose();
-        return data2;
+        return responseText;
     }
 }

@@ -56,10 +56,9 @@ public class LoadingState : AbsSniperPanelState
     public override IEnumerator PushOut(IUIState state, params object[] messages)
     {
         // delay
-        float time = 1f;
         // The loading panel stays up one second after a push or pop out, so the next screen is not
         // revealed at once.
-        yield return new WaitForSeconds(time);
+        yield return new WaitForSeconds(1f);
 
         // hide
         Active(false);
@@ -79,8 +78,7 @@ public class LoadingState : AbsSniperPanelState
     public override IEnumerator PopOut(IUIState state, params object[] messages)
     {
         // delay
-        float time = 1f;
-        yield return new WaitForSeconds(time);
+        yield return new WaitForSeconds(1f);
 
         // hide
         Active(false);

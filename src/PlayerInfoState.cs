@@ -115,10 +115,10 @@ public class PlayerInfoState : AbsSniperPanelState
 
                     // The clicked button carries the entry it was built for in obj; the type
                     // decides whether an achievement or a daily challenge is claimed.
-                    var component = go.GetComponent<NGUIClick>();
-                    if (component.obj is AchievementInfo)
+                    var click = go.GetComponent<NGUIClick>();
+                    if (click.obj is AchievementInfo)
                     {
-                        AchievementInfo achievementInfo = (AchievementInfo)component.obj;
+                        AchievementInfo achievementInfo = (AchievementInfo)click.obj;
                         if (!achievementInfo.is_rewarded)
                         {
                             // The reward is marked as claimed and saved before the item is
@@ -143,9 +143,9 @@ public class PlayerInfoState : AbsSniperPanelState
 
                         }
                     }
-                    else if (component.obj is DailyChallengeInfo)
+                    else if (click.obj is DailyChallengeInfo)
                     {
-                        DailyChallengeInfo dailychallengeInfo = (DailyChallengeInfo)component.obj;
+                        DailyChallengeInfo dailychallengeInfo = (DailyChallengeInfo)click.obj;
                         if (!dailychallengeInfo.is_rewarded)
                         {
                             dailychallengeInfo.is_rewarded = true;

@@ -239,13 +239,9 @@ public class PlayingState : AbsSniperPanelState
 
         // The skill labels are filled from current item data. OnItemInfo also handles ItemInfo
         // events during play.
-        ItemInfo itemInfo1 = GameData.Instance.GetItemInfo("item05");
-        ItemInfo itemInfo2 = GameData.Instance.GetItemInfo("item04");
-        ItemInfo itemInfo3 = GameData.Instance.GetItemInfo("item06");
-
-        OnItemInfo(itemInfo1);
-        OnItemInfo(itemInfo2);
-        OnItemInfo(itemInfo3);
+        OnItemInfo(GameData.Instance.GetItemInfo("item05"));
+        OnItemInfo(GameData.Instance.GetItemInfo("item04"));
+        OnItemInfo(GameData.Instance.GetItemInfo("item06"));
 
         // The wanted view is hidden while playing and shown again by PauseState.Reset.
         if (GameManager.Instance.wanted != null)

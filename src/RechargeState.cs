@@ -31,8 +31,8 @@ public class RechargeState : AbsSniperDialogState
         // since its icon is shown.
         paintInfo = GameData.Instance.GetPaintInfoByWeapon(weaponInfo.ID);
 
-        ItemInfo powerUpInfo = GameData.Instance.GetItemInfo(paintInfo.ID);
-        NGUIRes.SetSprite(GetCompHolder("recharge_01panel").GetComponent<UISprite>("recharge_01_panel01/recharge_recommend02"), powerUpInfo.icon);
+        ItemInfo paintItem = GameData.Instance.GetItemInfo(paintInfo.ID);
+        NGUIRes.SetSprite(GetCompHolder("recharge_01panel").GetComponent<UISprite>("recharge_01_panel01/recharge_recommend02"), paintItem.icon);
     }
 
     public override void OnClick(GameObject go)

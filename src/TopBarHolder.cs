@@ -97,7 +97,7 @@ public class TopBarHolder : NGUICompHolder
 		OnVipInfo(GameData.Instance.GetCurrentVipInfo());
 		
         Levelup levelup = GameData.Instance.GetCurrentLevelup();
-		Levelup levelup2 = GameData.Instance.GetNextLevelup();
+		Levelup nextLevelup = GameData.Instance.GetNextLevelup();
 
 		GetComponent<UILabel>("main_level/main_levelpanel/main_levellabel").text = "LV." + levelup.level;
 		GetComponent<UISprite>("main_level/main_progress").fillAmount = GameData.Instance.GetLevelupProgress();

@@ -51,14 +51,14 @@ public class WinState : AbsSniperPanelState
         int reward =(int) (GameManager.Instance.playingSceneParam.missionInfo.reward_num * rewardRate);
         // Each headshot adds a fifth of the base reward. Example: base 100 with 3 headshots gives
         // 60.
-        int kill_count_reward = (int)(GameContext.Instance.og_headshot_count * reward * 0.2f);
+        int headshot_reward = (int)(GameContext.Instance.og_headshot_count * reward * 0.2f);
         // The VIP bonus scales the base reward by mission_extra, so a value of 0.5 on base 100
         // adds 50.
         int vip_reward =(int) (GameData.Instance.GetCurrentVipInfo().mission_extra * reward);
         // Experience uses the same replay rate as the coin reward.
         int exp = (int)(GameManager.Instance.playingSceneParam.missionInfo.exp * rewardRate);
 
-        totalReward = reward + kill_count_reward + vip_reward;
+        totalReward = reward + headshot_reward + vip_reward;
 
         NGUICompHolder winHolder = GetCompHolder("win_01panel");
         // Buttons and the ad view stay hidden until the delayed step at 3.2 seconds, so they
@@ -107,7 +107,7 @@ public class WinState : AbsSniperPanelState
             SingletonScript<Handler>.Instance.StartCoroutine(NumberRoll(winHolder.GetComponent<UILabel>("win_01_panelwin01/win_01_panelnub01/win_01_nub201"), 0, exp, 2));
 
 			SingletonScript<Handler>.Instance.StartCoroutine(NumberRoll(winHolder.GetComponent<UILabel>("win_01_panelwin01/win_01_panelnub02/win_01_nub201"), 0, reward, 2));
-            SingletonScript<Handler>.Instance.StartCoroutine(NumberRoll(winHolder.GetComponent<UILabel>("win_01_panelwin01/win_01_panelnub03/win_01_nub201"), 0, kill_count_reward, 2));
+            SingletonScript<Handler>.Instance.StartCoroutine(NumberRoll(winHolder.GetComponent<UILabel>("win_01_panelwin01/win_01_panelnub03/win_01_nub201"), 0, headshot_reward, 2));
             SingletonScript<Handler>.Instance.StartCoroutine(NumberRoll(winHolder.GetComponent<UILabel>("win_01_panelwin01/win_01_panelnub04/win_01_nub201"), 0, vip_reward, 2));
             SingletonScript<Handler>.Instance.StartCoroutine(NumberRoll(winHolder.GetComponent<UILabel>("win_01_panelwin01/win_01_panelnub05/win_01_nub201"), 0, totalReward, 2));
 
@@ -117,18 +117,18 @@ public class WinState : AbsSniperPanelState
             // levelup
             Levelup currentLevelup = GameData.Instance.GetCurrentLevelup();
             Levelup nextLevelup = GameData.Instance.GetNextLevelup();
-            float fromp = GameData.Instance.GetLevelupProgress();
+            float fromProgress = GameData.Instance.GetLevelupProgress();
 
             GameData.Instance.UpdateItemInfo("itemexp", exp, true);
             Levelup newLevelup = GameData.Instance.GetCurrentLevelup();
             Levelup toLevelup = GameData.Instance.GetNextLevelup();
-            float top = GameData.Instance.GetLevelupProgress();
+            float toProgress = GameData.Instance.GetLevelupProgress();
 
-            bool b_left = false;
+            bool rateShown = false;
             if (playingSceneParam.missionInfo.ID.Equals("MissionInfo_03"))
             {
-                b_left = RateCheck();
-                if (b_left)
+                rateShown = RateCheck();
+                if (rateShown)
                 {
                     Handler.Instance.HandleDelay(() => Legion.DoodleLegion.Instance.UINext<RateState>(), 3.3f);
                 }
@@ -140,14 +140,14 @@ public class WinState : AbsSniperPanelState
             if (newLevelup == nextLevelup && currentLevelup != newLevelup)
             {
                 // level reached: fill progress from zero and grant the level reward
-                SingletonScript<Handler>.Instance.StartCoroutine(ProgressTo(winHolder.GetComponent<UISprite>("win_01_panelwin01/win_01_panelnub01/progress"), 0, top, 2));
+                SingletonScript<Handler>.Instance.StartCoroutine(ProgressTo(winHolder.GetComponent<UISprite>("win_01_panelwin01/win_01_panelnub01/progress"), 0, toProgress, 2));
                 GameData.Instance.UpdateItemInfo(newLevelup.type, newLevelup.count, true);
 
                 // adTime is set in both branches but not read anywhere in this class.
                 adTime = 3.7f;
                 // RateCheck always returns true, so the level-up reward dialog is never queued
                 // from here.
-                if (!b_left)
+                if (!rateShown)
                 {
                     Handler.Instance.HandleDelay(() =>
                     {
@@ -172,11 +172,11 @@ public class WinState : AbsSniperPanelState
                 adTime = 3f;
                 // When progress wrapped past a level boundary, the bar starts from empty instead
                 // of running backwards.
-                if (fromp > top)
+                if (fromProgress > toProgress)
                 {
-                    fromp = 0;
+                    fromProgress = 0;
                 }
-                SingletonScript<Handler>.Instance.StartCoroutine(ProgressTo(winHolder.GetComponent<UISprite>("win_01_panelwin01/win_01_panelnub01/progress"), fromp, top, 2));
+                SingletonScript<Handler>.Instance.StartCoroutine(ProgressTo(winHolder.GetComponent<UISprite>("win_01_panelwin01/win_01_panelnub01/progress"), fromProgress, toProgress, 2));
             }
 
             GameContext.Instance.st_bucks_earned += totalReward;

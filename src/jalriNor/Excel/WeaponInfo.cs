@@ -261,16 +261,16 @@ namespace jalriNor.Excel
         /// downloader exists for it, so repeated calls do not queue duplicates. The new downloader
         /// is kept in downloaders for IsAllDownloaderCompleted.
         /// </summary>
-        private void Download(string name)
+        private void Download(string bundleName)
         {
-            if (!string.IsNullOrEmpty(name) && 
-                !AssetBundleLoader.Instance.Downloaded(name)
-                && DownloadManager.Instance.GetDownloader(name) == null)
+            if (!string.IsNullOrEmpty(bundleName) && 
+                !AssetBundleLoader.Instance.Downloaded(bundleName)
+                && DownloadManager.Instance.GetDownloader(bundleName) == null)
             {
-                Singleton<FlurryLogger>.Instance.Download_Start(name);
-                AssetBundleData data = AssetBundleLoader.Instance.GetAssetBundleData(name);
-				DownloadManager.Instance.Download (name, "http://cdn.example/v3/ResourcesBundles/" + name + ".assetbundle", DownloadManager.DIR + name + ".assetbundle", data.md5, false);
-                downloaders.Add(DownloadManager.Instance.GetDownloader(name));
+                Singleton<FlurryLogger>.Instance.Download_Start(bundleName);
+                AssetBundleData data = AssetBundleLoader.Instance.GetAssetBundleData(bundleName);
+				DownloadManager.Instance.Download (bundleName, "http://cdn.example/v3/ResourcesBundles/" + bundleName + ".assetbundle", DownloadManager.DIR + bundleName + ".assetbundle", data.md5, false);
+                downloaders.Add(DownloadManager.Instance.GetDownloader(bundleName));
             }
         }
 
@@ -743,8 +743,7 @@ namespace jalriNor.Excel
 				var data = AssetBundleLoader.Instance.GetAssetBundleData (model_id + "_asl");
 				if(data == null)		//no need to download(无需要下载)
 				{
-					var comp = ResourcesProvider.InstantiateComponent<AbsGun>(DIR_WEAPON_ALL+model_id);
-					onLoaded(comp);
+					onLoaded(ResourcesProvider.InstantiateComponent<AbsGun>(DIR_WEAPON_ALL+model_id));
                     return true;
 				}	
 				else if(data !=null && AssetBundleLoader.Instance.Downloaded(data.assetBundleName))//check downloaded(检测已下载)
@@ -795,8 +794,7 @@ namespace jalriNor.Excel
 						weaponPrefabName = "sniper_rifle_black_all";
 						break;
 					}
-					var comp2 = ResourcesProvider.InstantiateComponent<AbsGun>(DIR_WEAPON_ALL+weaponPrefabName);
-					onLoaded(comp2);
+					onLoaded(ResourcesProvider.InstantiateComponent<AbsGun>(DIR_WEAPON_ALL+weaponPrefabName));
 					return false;
 				}
 			} else {
@@ -815,8 +813,7 @@ namespace jalriNor.Excel
 					break;
 				}
 				
-				var comp3 = ResourcesProvider.InstantiateComponent<AbsGun>(DIR_WEAPON_ALL+weaponPrefabName);
-				onLoaded(comp3);
+				onLoaded(ResourcesProvider.InstantiateComponent<AbsGun>(DIR_WEAPON_ALL+weaponPrefabName));
                 return true;
 			}
 		}
