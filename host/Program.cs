@@ -21,7 +21,7 @@ public static class HostProgram
 		Application.persistentDataPath = Path.GetFullPath(data);
 		Application.LoadLevel("Main");
 		Engine.Frame();
-		Global start = Global.Instance;
+		_ = Global.Instance;
 		Engine.Run(1f);
 
 		string line;

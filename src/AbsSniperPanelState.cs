@@ -140,11 +140,9 @@ public abstract class AbsSniperPanelState : AbsNGUIPanelState
 								
 								UISprite redsprite=red.GetComponent<UISprite>();
 								UISprite goSprite=go.GetComponent<UISprite>();
-								int depthGo=goSprite.depth;
 								// One above the target's depth so the red point draws on top of
 								// it.
-								int depthRed=depthGo+1;
-								redsprite.depth=depthRed;
+								redsprite.depth=goSprite.depth+1;
 								
 								UIAnchor uiAnchor = red.GetComponent<UIAnchor>();
 								uiAnchor.container = go;
@@ -225,8 +223,7 @@ public abstract class AbsSniperPanelState : AbsNGUIPanelState
 					{
 						if(SingletonScript<NGUIManager>.Instance.CurrentState is WeaponSelectState)
 						{
-							AbsNGUIState aState = (AbsNGUIState)SingletonScript<NGUIManager>.Instance.GetState(uiInfo[0]);
-							aState.Reset(GameData.Instance.GetWeaponInfo(uiInfo[1]));
+							SingletonScript<NGUIManager>.Instance.GetState(uiInfo[0]).Reset(GameData.Instance.GetWeaponInfo(uiInfo[1]));
 						}
 					}, 1.2f);
 					break;

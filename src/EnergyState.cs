@@ -26,10 +26,9 @@ public class EnergyState : AbsSniperDialogState
 		
 		timeLabel = GetCompHolder ("energy_01panel").GetComponent<UILabel> ("energy_01_panel01/energy_01_itemtxt1");
 		
-		ItemInfo itemInfo = GameData.Instance.GetItemInfo ("item03");
 		// Fills the energy count label once at start; later changes arrive through the ItemInfo
 		// event.
-		OnItemInfo (itemInfo);		
+		OnItemInfo (GameData.Instance.GetItemInfo ("item03"));		
 	}
 
 	public override void OnClick (GameObject go)

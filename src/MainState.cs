@@ -185,7 +185,7 @@ public class MainState : AbsSniperPanelState
 
         // weapon
         WeaponInfo weaponInfo = GameData.Instance.GetEquipedWeaponInfo(Random.Range(1, 4));
-        ((WeaponDetailHolder)GetCompHolder("main_weapon_detail")).Reset(weaponInfo);
+        GetCompHolder("main_weapon_detail").Reset(weaponInfo);
         // A shown weapon whose paint has run out offers to recharge it, once the menu is left to itself
         // (after the guide and daily popups have had their turn).
         if (weaponInfo.paintInfo != null && weaponInfo.paintInfo.recharge && !weaponInfo.paintInfo.IsAavailable())

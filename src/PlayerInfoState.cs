@@ -126,7 +126,7 @@ public class PlayerInfoState : AbsSniperPanelState
                             // entry.
                             achievementInfo.is_rewarded = true;
                             GameData.Instance.Update(achievementInfo);
-                            GameData.Instance.UpdateItemInfo(achievementInfo.reward_id, (int)achievementInfo.reward_count, true);
+                            GameData.Instance.UpdateItemInfo(achievementInfo.reward_id, achievementInfo.reward_count, true);
                             // Redraws the achievement list so the claimed entry's button reflects
                             // its new state before the reward screen opens on top.
                             this.Reset(PageInfo.Achieve);
@@ -135,7 +135,7 @@ public class PlayerInfoState : AbsSniperPanelState
                             ItemInfo itemInfo = new ItemInfo();
                             itemInfo.ID = achievementInfo.reward_id;
                             itemInfo.icon = GameData.Instance.GetItemInfo(achievementInfo.reward_id).icon;
-                            itemInfo.count = (int)achievementInfo.reward_count;
+                            itemInfo.count = achievementInfo.reward_count;
                             rewards.Add(itemInfo);
                             Singleton<DoodleLegion>.Instance.UINext<RewardState>("REWARD", rewards);
 
@@ -150,7 +150,7 @@ public class PlayerInfoState : AbsSniperPanelState
                         {
                             dailychallengeInfo.is_rewarded = true;
                             GameData.Instance.Update(dailychallengeInfo);
-                            GameData.Instance.UpdateItemInfo(dailychallengeInfo.reward_id, (int)dailychallengeInfo.reward_count, true);
+                            GameData.Instance.UpdateItemInfo(dailychallengeInfo.reward_id, dailychallengeInfo.reward_count, true);
                             // Redraws the daily challenge list so the claimed entry reflects its
                             // new state before the reward screen opens on top.
                             this.Reset(PageInfo.DailyChallenge);
@@ -159,7 +159,7 @@ public class PlayerInfoState : AbsSniperPanelState
                             ItemInfo itemInfo = new ItemInfo();
                             itemInfo.ID = dailychallengeInfo.reward_id;
                             itemInfo.icon = GameData.Instance.GetItemInfo(dailychallengeInfo.reward_id).icon;
-                            itemInfo.count = (int)dailychallengeInfo.reward_count;
+                            itemInfo.count = dailychallengeInfo.reward_count;
                             rewards.Add(itemInfo);
                             Singleton<DoodleLegion>.Instance.UINext<RewardState>("REWARD", rewards);
 

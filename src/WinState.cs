@@ -200,7 +200,7 @@ public class WinState : AbsSniperPanelState
                 playingSceneParam.missionInfo.is_done = true;
 
                 // daily mission
-                if (playingSceneParam.missionInfo.type == (int)Mission.Daily)
+                if (playingSceneParam.missionInfo.type == Mission.Daily)
                 {
                     GameContext.Instance.daily_mission_complete = true;
                 }

@@ -32,9 +32,8 @@ namespace UnityEngine
 
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
-			AsyncOperation op = new AsyncOperation();
 			Engine.pendingLevel = name;
-			return op;
+			return new AsyncOperation();
 		}
 
 		internal static int SetLoadedLevel(string name)

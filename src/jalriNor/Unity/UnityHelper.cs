@@ -9,8 +9,7 @@ namespace jalriNor.Unity
 		/// </summary>
 		public static void SetLayer(Transform t, string layerName)
 		{
-			int layer = LayerMask.NameToLayer(layerName);
-			t.gameObject.layer = layer;
+			t.gameObject.layer = LayerMask.NameToLayer(layerName);
 			for (int i = 0; i < t.childCount; i++)
 			{
 				SetLayer(t.GetChild(i), layerName);
