@@ -19,7 +19,7 @@ public static class HostProgram
 		}
 		Directory.CreateDirectory(data);
 		Application.persistentDataPath = Path.GetFullPath(data);
-		Application.LoadLevel("Main");
+		Application.LoadLevel(Global.Main);
 		Engine.Frame();
 		_ = Global.Instance;
 		Engine.Run(1f);

@@ -272,7 +272,7 @@ public abstract class AbsSniperPanelState : AbsNGUIPanelState
 			IUIState state = base.LastState;
 			// In the Main scene a missing previous state or a loading screen falls back to the
 			// main panel, so back never returns to loading.
-			if((state == null || state is LoadingState) && Application.loadedLevelName == "Main")
+			if((state == null || state is LoadingState) && Application.loadedLevelName == Global.Main)
 			{		
 				return SingletonScript<NGUIManager>.Instance.GetState(typeof(MainState).Name);
 			}	

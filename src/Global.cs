@@ -67,7 +67,7 @@ public class Global : SingletonScript<Global>
 				MainSceneParam param = GetSceneParam<MainSceneParam>(Main);
 				switch (param == null ? 0 : param.nextState)
 				{
-				case 2:
+				case (int)SceneStates.SubMenu:
 					DoodleLegion.Instance.UINext<MissionState>(param.missionInfo);
 					break;
 				case 3:

@@ -61,8 +61,8 @@ public class LoseState : AbsSniperPanelState {
         base.OnClick (go);
 
         MainSceneParam param = new MainSceneParam ();
-        // State 1 is the default target and is used for back and any unnamed button.
-        param.nextState = 1;
+        // The main menu is the default target and is used for back and any unnamed button.
+        param.nextState = (int)SceneStates.Menu;
 
         PlayingSceneParam playingSceneParam = SingletonScript<Global>.Instance.GetSceneParam<PlayingSceneParam>(Global.Playing);
 		switch (go.name)
@@ -85,7 +85,7 @@ public class LoseState : AbsSniperPanelState {
             }
             else
             {
-                param.nextState = 2;
+                param.nextState = (int)SceneStates.SubMenu;
                 param.missionInfo = playingSceneParam.missionInfo;
             }
 

@@ -155,7 +155,7 @@ public class MainState : AbsSniperPanelState
                 }
                 break;
             case "main_recommendbutton":
-                Singleton<DoodleLegion>.Instance.UINext<PaymentState>("Package");
+                Singleton<DoodleLegion>.Instance.UINext<PaymentState>(PaymentState.TYPE_PACKAGE);
 				Singleton<GameContext>.Instance.SetKvPref<bool>("TMP_SALE", true);
 				break;
             case "main_festivalbutton":

@@ -33,7 +33,7 @@ public class PauseState : AbsSniperPanelState
         // undo it.
         DoodleLegion.Instance.EventPost(SoundOperator.OperatorType.Pause);
 
-        PlayingSceneParam param = SingletonScript<Global>.Instance.GetSceneParam<PlayingSceneParam>("Playing");
+        PlayingSceneParam param = SingletonScript<Global>.Instance.GetSceneParam<PlayingSceneParam>(Global.Playing);
         // The mission title and description are filled only when mission info exists.
         if (param.missionInfo != null)
         {
@@ -63,7 +63,7 @@ public class PauseState : AbsSniperPanelState
 				//由于是单位变回去，此处的下达是为了可以重置单位计时器，并非真正的开始游戏
 	            DoodleLegion.Instance.UINext<LoadingState>();
 	            {
-	                PlayingSceneParam param = SingletonScript<Global>.Instance.GetSceneParam<PlayingSceneParam>("Playing");
+	                PlayingSceneParam param = SingletonScript<Global>.Instance.GetSceneParam<PlayingSceneParam>(Global.Playing);
 	                MainSceneParam mainSceneParam = new MainSceneParam();
 	                // Mission group 1000, or no mission info, returns to the main menu. Any other group
 	                // goes to the sub menu and carries the mission along.
@@ -76,7 +76,7 @@ public class PauseState : AbsSniperPanelState
 	                    mainSceneParam.nextState = (int)SceneStates.SubMenu;
 	                    mainSceneParam.missionInfo = param.missionInfo;
 	                }
-	                DoodleLegion.Instance.SceneLoadAsync("Main", "Loading", mainSceneParam);
+	                DoodleLegion.Instance.SceneLoadAsync(Global.Main, Global.Loading, mainSceneParam);
 	                // The UI manager is locked while the scene loads.
 	                SingletonScript<NGUIManager>.Instance.IsLocked = true;
 	            }
@@ -88,7 +88,7 @@ public class PauseState : AbsSniperPanelState
 				{
 					MainSceneParam mainSceneParam = new MainSceneParam();
 					mainSceneParam.nextState = (int)SceneStates.Lobby;
-					DoodleLegion.Instance.SceneLoadAsync("Main", "Loading", mainSceneParam);
+					DoodleLegion.Instance.SceneLoadAsync(Global.Main, Global.Loading, mainSceneParam);
 					SingletonScript<NGUIManager>.Instance.IsLocked = true;
 				}
 				break;

@@ -76,13 +76,13 @@ public class PlayerInfoState : AbsSniperPanelState
                 // which equipped weapon (slot 1, 2 or 3) to upgrade.
                 switch (go.transform.parent.name) {
                     case "playerinfo_panelweapon01":
-	                    Singleton<DoodleLegion>.Instance.UINext<WeaponUpgradeState>(GameData.Instance.GetEquipedWeaponInfo(1));
+	                    Singleton<DoodleLegion>.Instance.UINext<WeaponUpgradeState>(GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_SNIPER));
                         break;
                     case "playerinfo_panelweapon02":
-                        Singleton<DoodleLegion>.Instance.UINext<WeaponUpgradeState>(GameData.Instance.GetEquipedWeaponInfo(2));
+                        Singleton<DoodleLegion>.Instance.UINext<WeaponUpgradeState>(GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_ASSUALT));
                         break;
                     case "playerinfo_panelweapon03":
-                        Singleton<DoodleLegion>.Instance.UINext<WeaponUpgradeState>(GameData.Instance.GetEquipedWeaponInfo(3));
+                        Singleton<DoodleLegion>.Instance.UINext<WeaponUpgradeState>(GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_PISTOL));
                         break;
                 }
                 break;
@@ -374,9 +374,9 @@ public class PlayerInfoState : AbsSniperPanelState
 
                     this.GetCompHolder("playerinfopanel").GetComponent<UILabel>("playerinfo_levellabel").text = "LV." + currentLevelup.level;
                     this.GetCompHolder("playerinfopanel").GetComponent<UISprite>("playerinfo_progress").fillAmount = GameData.Instance.GetLevelupProgress();
-                    this.GetCompHolder("playerinfopanel").GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon01/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(1).name;
-                    this.GetCompHolder("playerinfopanel").GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon02/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(2).name;
-                    this.GetCompHolder("playerinfopanel").GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon03/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(3).name;
+                    this.GetCompHolder("playerinfopanel").GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon01/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_SNIPER).name;
+                    this.GetCompHolder("playerinfopanel").GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon02/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_ASSUALT).name;
+                    this.GetCompHolder("playerinfopanel").GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon03/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_PISTOL).name;
                     switcher.Switch(0);
                 }
                 break;

@@ -126,7 +126,7 @@ public class PlayingState : AbsSniperPanelState
         //重置
         base.Reset(messages);
         //重载任务目标信息
-        PlayingSceneParam param = SingletonScript<Global>.Instance.GetSceneParam<PlayingSceneParam>("Playing");
+        PlayingSceneParam param = SingletonScript<Global>.Instance.GetSceneParam<PlayingSceneParam>(Global.Playing);
         // Without scene param or mission info, the goal label and tutorials are skipped, but the
         // skill counts and pop-up resets below still run.
         if (param != null && param.missionInfo != null)
@@ -137,9 +137,9 @@ public class PlayingState : AbsSniperPanelState
             targetLabel = GetCompHolder("play_01panel").GetComponent<UILabel>("play_01_target01");
 
             //MissionInfo_01,MissionInfo_02新手箱
-            if (param.missionInfo.weapon_type == 1)
+            if (param.missionInfo.weapon_type == WeaponInfo.TYPE_SNIPER)
             {
-                // Weapon type 1 shows the slow-motion button and its holder, whose click uses
+                // The sniper rifle shows the slow-motion button and its holder, whose click uses
                 // HoldBreathSkill. Every other type hides both.
                 GetCompHolder("play_01panel").GetChild("play_01_slowmotion01").SetActiveRecursively(true);
                 GetCompHolder("play_01panel").GetChild("play_01_slowmotion01p").SetActiveRecursively(true);

@@ -82,7 +82,7 @@ public class RecommendWeaponState : AbsSniperDialogState
 		GetCompHolder("recommendweapon_01panel").GetComponent<UILabel> ("recommend_01_panel01/recommend_01_contents").text = string.Format (Singleton<GameContext>.Instance.txt_recommend_weapon_content, weaponInfo.name, ltoInfo.discount);
 
 		// Weapon Camera effect
-		weaponCameraGo = ResourcesProvider.Instantiate<GameObject> ("weapon_camera/" + weaponInfo.camera_id);
+		weaponCameraGo = ResourcesProvider.Instantiate<GameObject> (WeaponInfo.DIR_WEAPON_CAMERA + weaponInfo.camera_id);
 		weaponCameraGo.transform.localPosition = Vector3.zero;
 		weaponCameraGo.transform.localEulerAngles = Vector3.zero;
 		
@@ -103,8 +103,8 @@ public class RecommendWeaponState : AbsSniperDialogState
 			gun.weaponInfo = weaponInfo;
 			
 			weaponGo = gun.gameObject;
-			weaponGo.transform.localPosition = new Vector3 (0, 0, 0);
-			weaponGo.transform.localEulerAngles = new Vector3 (0, 0, 0);
+			weaponGo.transform.localPosition = Vector3.zero;
+			weaponGo.transform.localEulerAngles = Vector3.zero;
 			
 			gun.Init (string.Empty);
 			

@@ -325,14 +325,14 @@ public class WinState : AbsSniperPanelState
                 MainSceneParam param = new MainSceneParam ();
 
                 // Event missions return to main state 6 without picking a next mission; others go
-                // to state 2 with the next mission when one exists.
+                // to the mission screen with the next mission when one exists.
                 if (playingSceneParam.missionInfo.mission_group == Mission.EventMission)
                 {
                     param.nextState = 6;
                 }
                 else
                 {
-                    param.nextState = 2;
+                    param.nextState = (int)SceneStates.SubMenu;
 
                     // This replaces the shared scene parameter's mission, so later readers see the
                     // next mission.
@@ -358,7 +358,7 @@ public class WinState : AbsSniperPanelState
                 Legion.DoodleLegion.Instance.UINext<LoadingState>();
                 MainSceneParam mainSceneParam = new MainSceneParam();
                 mainSceneParam.nextState = 5;
-                jalriNor.Cs.Singleton<Legion.DoodleLegion>.Instance.SceneLoadAsync(Global.Main, "Loading", mainSceneParam);
+                jalriNor.Cs.Singleton<Legion.DoodleLegion>.Instance.SceneLoadAsync(Global.Main, Global.Loading, mainSceneParam);
                 break;
 		}
 	}

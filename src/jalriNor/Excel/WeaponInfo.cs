@@ -751,20 +751,20 @@ namespace jalriNor.Excel
 					// The bundle path has the .assetbundle suffix stripped and the asset name
 					// appended. If loading gives null, a default prefab is chosen by the type word
 					// in model_id. If no word matches, onLoaded is never called.
-					ResourcesProvider.InstantiateCompAsync<AbsGun>("r://" + data.assetBundleName.Replace(".assetbundle", string.Empty) + "." + model_id + "_asl", gun => {
+					ResourcesProvider.InstantiateCompAsync<AbsGun>(ResourcesProvider.BUNDLE_PREFIX + data.assetBundleName.Replace(".assetbundle", string.Empty) + "." + model_id + "_asl", gun => {
 						//如果下载当前武器出错 异思处理 
 						//或者濒联网本身出现错误加载出来的是空 
 						if(gun == null)
 						{
 							if(model_id.Contains("sniper"))
 							{
-								gun = ResourcesProvider.InstantiateComponent<AbsGun>("weapon_all/sniper_rifle_01_all");
+								gun = ResourcesProvider.InstantiateComponent<AbsGun>(DIR_WEAPON_ALL + "sniper_rifle_01_all");
 							}else if(model_id.Contains("assault"))
 							{
-								gun = ResourcesProvider.InstantiateComponent<AbsGun>("weapon_all/assault_body_01");
+								gun = ResourcesProvider.InstantiateComponent<AbsGun>(DIR_WEAPON_ALL + "assault_body_01");
 							}else if(model_id.Contains("pistol"))
 							{
-								gun = ResourcesProvider.InstantiateComponent<AbsGun>("weapon_all/pistol_body_01");
+								gun = ResourcesProvider.InstantiateComponent<AbsGun>(DIR_WEAPON_ALL + "pistol_body_01");
 							}
 
 							if(gun != null)
@@ -835,7 +835,7 @@ namespace jalriNor.Excel
                 }
                 else if (data != null && AssetBundleLoader.Instance.Downloaded(data.assetBundleName))   //check downloaded(检测已下载)
                 {
-                    ResourcesProvider.InstantiateAsync<GameObject>("r://" + data.assetBundleName.Replace(".assetbundle", string.Empty) + "." + partPath + "_asl", go =>
+                    ResourcesProvider.InstantiateAsync<GameObject>(ResourcesProvider.BUNDLE_PREFIX + data.assetBundleName.Replace(".assetbundle", string.Empty) + "." + partPath + "_asl", go =>
                     {
                         onLoaded(go);
                     });
